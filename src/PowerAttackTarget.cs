@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Screen marker for a power attack, anchored at a named child of the target.
+/// </summary>
+public class PowerAttackTarget : MonoBehaviour {
+	public GameObject Target;
+	public string inSidePlacement;
+	private Vector3 Tposition;
+	public Image TargetMarkImage;
+
+	// Use this for initialization
+	public void Start () {
+		TargetMarkImage = GetComponent<Image>();
+		if (Target.transform.parent != null) {
+			// The child is looked up by the name in inSidePlacement; if no child has that name,
+			// FindChild returns null and this throws.
+			Tposition = Camera.main.WorldToScreenPoint (Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild (inSidePlacement).transform.position));
+		} else {
+			Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
+		}
+	}
+	
+	// Update is called once per frame
+	public void Update () {
+		//Position relative to canvas
+		if (Target) { // enemy die then the reference will be null
+			// With a parent, the child's world position is passed through the parent's
+			// InverseTransformVector before projection, so the mark shifts with the parent's
+			// rotation and scale.
+			if (Target.transform.parent != null) {
+				Tposition = Camera.main.WorldToScreenPoint (Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild(inSidePlacement).transform.position));
+			} else {
+				Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
+			}
+			// Negative z means the point is behind the camera, so the mark is hidden.
+			if (Tposition.z > 0) {
+				if(!TargetMarkImage.enabled) {
+					TargetMarkImage.enabled = true;
+				}
+				TargetMarkImage.rectTransform.position = new Vector3(Tposition.x, Tposition.y, Tposition.z);
+			}
+			else {
+				if (TargetMarkImage.enabled) {
+					TargetMarkImage.enabled = false;
+				}
+			}
+		}
+	}
+	public void ButtonPress(){//send power attack to target
+		Charactor charot = Target.GetComponent<Charactor>(); 
+		// Destroy only takes effect at the end of the frame, so the hit below still runs; the
+		// Charactor reference is fetched first.
+		Destroy (this.gameObject);
+		charot.getPowerhit (55);
+	}
+}

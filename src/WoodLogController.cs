@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class WoodLogController : MonoBehaviour {
+
+	/// <summary>
+	/// The player's touch frees the log for ten seconds, then it freezes again.
+	/// </summary>
+	void OnTriggerEnter(Collider obj)
+	{
+		if(obj.tag.Equals("Player"))
+		{
+			GetComponent<Rigidbody>().isKinematic = false;
+			Invoke("setKinematic",10.0f);
+		}
+	}
+
+	void setKinematic()
+	{
+		GetComponent<Rigidbody>().isKinematic = true;
+	}
+}
