@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31RestKit;
-using UnityEngine.Networking;
 public class PopUp : MonoBehaviour
 {
 	//Varialbles to check for Pop UP text

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
-using P31RestKit;
 
 public class Pride : MonoBehaviour
 {	//to get daata from PlyerSaveData
