@@ -1,0 +1,5 @@
+// Stands in for the Advanced Night Vision camera effect: the behaviour's enabled flag is the effect.
+namespace AdvancedNightVision
+{
+	public class DemoAdvancedNightVision : UnityEngine.MonoBehaviour { }
+}
