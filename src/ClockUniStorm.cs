@@ -104,18 +104,14 @@ public class ClockUniStorm : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!use12hourclock){
-			// The 24-hour branch also forces HeavyRainNoThunder every frame, overriding any other
-			// weather call.
 			ClockText.text = "Current Time:" + uniStormSystem.hourCounter.ToString() + ":" + uniStormSystem.minuteCounter.ToString("00");
-			changeWeather (weatherType.HeavyRainNoThunder);
 		}
 		if (use12hourclock) {
-			// Hour 12 shows as AM; hour 0 shows as "0" with AM.
-			if(uniStormSystem.hourCounter <= 12)
-				ClockText.text = "Current Time:" + uniStormSystem.hourCounter.ToString() + ":" + uniStormSystem.minuteCounter.ToString("00") + " AM";
-			// Hours 13 to 23 lose 12, so 15 shows as 3 PM.
-			if(uniStormSystem.hourCounter >= 13)
-				ClockText.text = "Current Time:" + (uniStormSystem.hourCounter - 12).ToString () + ":" + uniStormSystem.minuteCounter.ToString("00") + " PM";
+			// Hours 0 to 11 are AM and 12 to 23 PM; hours 0 and 12 show as 12, so 15 shows as 3 PM.
+			if(uniStormSystem.hourCounter < 12)
+				ClockText.text = "Current Time:" + ((uniStormSystem.hourCounter + 11) % 12 + 1).ToString() + ":" + uniStormSystem.minuteCounter.ToString("00") + " AM";
+			if(uniStormSystem.hourCounter >= 12)
+				ClockText.text = "Current Time:" + ((uniStormSystem.hourCounter + 11) % 12 + 1).ToString () + ":" + uniStormSystem.minuteCounter.ToString("00") + " PM";
 		}
 		DateText.text = "Date:" + uniStormSystem.monthCounter.ToString() + "/" + uniStormSystem.dayCounter.ToString() + "/" + uniStormSystem.yearCounter.ToString();
 		WeatherText.text = "Current Weather:" + uniStormSystem.weatherString.ToString ();

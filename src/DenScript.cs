@@ -98,6 +98,8 @@ public class DenScript : MonoBehaviour
 	{
 		if(OwnDen)
 		{
+			// Reload first so the increment applies to the saved shared count.
+			LoadData();
 			FruitAmount++;
 			SaveData();
 			DisplayStats();
@@ -131,6 +133,7 @@ public class DenScript : MonoBehaviour
 	{
 		if(OwnDen)
 		{
+			LoadData();
 			MeatAmount++;
 			SaveData();
 			DisplayStats();

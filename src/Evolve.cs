@@ -41,9 +41,8 @@ public class Evolve : MonoBehaviour {
     {
         EvolveString = "Gems : \t\nLevel : \t\nXp : \t\nHealth : \t\nAttack : \t\nSpeed : \t\nEnergy : \t";
         // The attack and speed shown scale with level + 1 plus any points above the base of 4;
-        // energy is the per-level stamina value times 100 followed directly by the vitality bonus
-        // as text.
-        EvolveValueString = "" + UserPrefs.Gems + "\n" + (UserPrefs.CurrentLevel + 1) + "\n" + (UserPrefs.CurrentLevelXP) + "\n" + (Constants.IncresePlayerHealthBy[UserPrefs.CurrentLevel]) + "\n" + (Constants.PlayerMakeDamage * (UserPrefs.CurrentLevel + 1 + (UserPrefs.dexterity - 4))) + "\n" + ((Constants.PlayerRunSpeed) * (UserPrefs.CurrentLevel + 1 + (UserPrefs.Agility - 4))) + "\n" + (Constants.StaminaDescreaseLevel[UserPrefs.CurrentLevel] * (100)) + (UserPrefs.vitality - 4);
+        // energy is the per-level stamina value times 100 plus the vitality bonus.
+        EvolveValueString = "" + UserPrefs.Gems + "\n" + (UserPrefs.CurrentLevel + 1) + "\n" + (UserPrefs.CurrentLevelXP) + "\n" + (Constants.IncresePlayerHealthBy[UserPrefs.CurrentLevel]) + "\n" + (Constants.PlayerMakeDamage * (UserPrefs.CurrentLevel + 1 + (UserPrefs.dexterity - 4))) + "\n" + ((Constants.PlayerRunSpeed) * (UserPrefs.CurrentLevel + 1 + (UserPrefs.Agility - 4))) + "\n" + ((Constants.StaminaDescreaseLevel[UserPrefs.CurrentLevel] * (100)) + (UserPrefs.vitality - 4));
         EvolveText.text = EvolveString;
         EvolveValue.text = EvolveValueString;
     }

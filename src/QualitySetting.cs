@@ -53,12 +53,12 @@ public class QualitySetting : SingletonForScripts<QualitySetting> {
 
 	public void EnableBlood()
 	{
-
+		Blood = true;
 	}
 
 	public void DisableBlood()
 	{
-
+		Blood = false;
 	}
 
 	public void setQuality()
