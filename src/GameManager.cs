@@ -29,10 +29,8 @@ public class GameManager : SingletonForScripts<GameManager>
 
         SetGameState(currentGameState);
 
-        if (UserPrefs.FirstTimeGameRun)
-        {
-            UserPrefs.Load();
-        }
+        // FirstTimeGameRun is only read by Load itself, so the saved progress is loaded at boot.
+        UserPrefs.Load();
 
         AdsManager.Instance.RequestAd();
     }
