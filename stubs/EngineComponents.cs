@@ -26,21 +26,23 @@ namespace UnityEngine
 		internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
 		internal virtual float Radius { get { return 0f; } }
 		internal virtual Vector3 HalfSize { get { return Vector3.zero; } }
-		internal bool Live { get { return !m_Destroyed && m_Enabled && gameObject.activeInHierarchy; } }
+		// Where the shape is this step: a sphere (radius) or an axis-aligned box (half size).
+		internal Vector3 m_Center, m_Half;
+		internal float m_Radius;
+		internal Collider Place() { m_Center = WorldCenter; m_Radius = Radius; m_Half = HalfSize; return this; }
 
-		// A sphere or an axis-aligned box.
 		internal bool Overlaps(Collider o)
 		{
-			if (Radius > 0 && o.Radius > 0) return Vector3.Distance(WorldCenter, o.WorldCenter) <= Radius + o.Radius;
-			if (Radius > 0) return o.Meets(WorldCenter, Radius);
-			if (o.Radius > 0) return Meets(o.WorldCenter, o.Radius);
-			Vector3 d = WorldCenter - o.WorldCenter, s = HalfSize + o.HalfSize;
+			if (m_Radius > 0 && o.m_Radius > 0) return (m_Center - o.m_Center).sqrMagnitude <= (m_Radius + o.m_Radius) * (m_Radius + o.m_Radius);
+			if (m_Radius > 0) return o.Meets(m_Center, m_Radius);
+			if (o.m_Radius > 0) return Meets(o.m_Center, o.m_Radius);
+			Vector3 d = m_Center - o.m_Center, s = m_Half + o.m_Half;
 			return Math.Abs(d.x) <= s.x && Math.Abs(d.y) <= s.y && Math.Abs(d.z) <= s.z;
 		}
 		internal bool Meets(Vector3 point, float radius)
 		{
-			if (Radius > 0) return Vector3.Distance(WorldCenter, point) <= Radius + radius;
-			Vector3 c = WorldCenter, h = HalfSize;
+			if (m_Radius > 0) return Vector3.Distance(m_Center, point) <= m_Radius + radius;
+			Vector3 c = m_Center, h = m_Half;
 			Vector3 nearest = new Vector3(Mathf.Clamp(point.x, c.x - h.x, c.x + h.x), Mathf.Clamp(point.y, c.y - h.y, c.y + h.y), Mathf.Clamp(point.z, c.z - h.z, c.z + h.z));
 			return Vector3.Distance(nearest, point) <= radius;
 		}
@@ -93,7 +95,11 @@ namespace UnityEngine
 
 		static List<Collider> Live()
 		{
-			return EngineLoop.ActiveObjects().SelectMany(g => g.m_Components.OfType<Collider>()).Where(c => c.m_Enabled).ToList();
+			var list = new List<Collider>();
+			foreach (GameObject g in EngineLoop.s_Objects)
+				foreach (Component c in g.m_Components)
+					if (c is Collider && ((Collider)c).m_Enabled && g.activeInHierarchy) list.Add(((Collider)c).Place());
+			return list;
 		}
 
 		static bool Related(Transform a, Transform b)
@@ -108,14 +114,17 @@ namespace UnityEngine
 		// One fixed step: OnTriggerEnter/Stay/Exit to both objects wherever a trigger meets another collider.
 		internal static void Simulate()
 		{
-			var byObject = Live().GroupBy(c => c.gameObject).ToList();
+			var byObject = Live().GroupBy(c => c.gameObject).Select(g => g.ToArray()).ToList();
 			var now = new Dictionary<Tuple<GameObject, GameObject>, Collider[]>();
 			for (int i = 0; i < byObject.Count; i++)
 				for (int j = i + 1; j < byObject.Count; j++)
 				{
-					if (Related(byObject[i].Key.transform, byObject[j].Key.transform)) continue;
-					var met = (from a in byObject[i] from b in byObject[j] where (a.isTrigger || b.isTrigger) && a.Overlaps(b) select new[] { a, b }).FirstOrDefault();
-					if (met != null) now[Tuple.Create(byObject[i].Key, byObject[j].Key)] = met;
+					if (!byObject[i].Any(x => x.isTrigger) && !byObject[j].Any(x => x.isTrigger)) continue;
+					Collider[] met = null;
+					foreach (Collider a in byObject[i])
+						foreach (Collider b in byObject[j])
+							if (met == null && (a.isTrigger || b.isTrigger) && a.Overlaps(b)) met = new[] { a, b };
+					if (met != null && !Related(met[0].transform, met[1].transform)) now[Tuple.Create(met[0].gameObject, met[1].gameObject)] = met;
 				}
 			foreach (var gone in s_Pairs.Where(p => !now.ContainsKey(p.Key)).ToList())
 			{
@@ -174,7 +183,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return EngineLoop.ActiveObjects().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+			get { return EngineLoop.s_Objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
 		}
 
 		// Perspective projection: x and y in pixels from the bottom left, z the depth in front of the camera.

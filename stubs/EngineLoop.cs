@@ -17,7 +17,8 @@ namespace UnityEngine
 		internal static readonly List<InvokeCall> s_Invokes = new List<InvokeCall>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> s_Destroys = new List<KeyValuePair<Object, double>>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<ValueTuple<Type, string, int>, MethodInfo> s_Methods = new Dictionary<ValueTuple<Type, string, int>, MethodInfo>();
+		static readonly List<MonoBehaviour> s_Unstarted = new List<MonoBehaviour>();
 		internal static bool s_MakingAsset;
 		static int s_Suspend;
 		static double s_FixedAccum;
@@ -36,7 +37,7 @@ namespace UnityEngine
 		// ---------------------------------------------------------------- messages
 		static MethodInfo FindMethod(Type type, string name, int args)
 		{
-			string key = type.FullName + "." + name + "/" + args;
+			var key = ValueTuple.Create(type, name, args);
 			MethodInfo m;
 			if (s_Methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -55,7 +56,15 @@ namespace UnityEngine
 		internal static void Log(Exception e) { Errors.Add(e); Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 
 		static bool Runs(Component c) { return !c.m_Destroyed && c is Behaviour && ((Behaviour)c).m_Enabled && c.m_GameObject.activeInHierarchy; }
-		static List<MonoBehaviour> Running() { return ActiveObjects().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).Where(Runs).ToList(); }
+		static List<MonoBehaviour> Running()
+		{
+			var list = new List<MonoBehaviour>();
+			foreach (GameObject g in s_Objects)
+				if (g.activeInHierarchy)
+					foreach (Component c in g.m_Components)
+						if (c is MonoBehaviour && ((MonoBehaviour)c).m_Enabled) list.Add((MonoBehaviour)c);
+			return list;
+		}
 
 		// ---------------------------------------------------------------- lifecycle
 		internal static Component AddComponent(GameObject go, Type type, bool awake)
@@ -65,6 +74,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			FillDefaults(c, 0);
 			go.Attach(c);
+			if (c is MonoBehaviour && !go.m_IsAsset) s_Unstarted.Add((MonoBehaviour)c);
 			if (awake && s_Suspend == 0 && go.activeInHierarchy) Wake(c);
 			return c;
 		}
@@ -142,12 +152,13 @@ namespace UnityEngine
 
 		static void RunStarts()
 		{
+			s_Unstarted.RemoveAll(b => b.m_Destroyed || b.m_Started);
 			for (int pass = 0; pass < 10; pass++)
 			{
-				var pending = Running().Where(b => !b.m_Started).ToList();
+				var pending = s_Unstarted.Where(b => !b.m_GameObject.m_IsAsset && Runs(b)).ToList();
 				if (pending.Count == 0) return;
 				foreach (MonoBehaviour b in pending)
-					if (!b.m_Started && Runs(b)) { b.m_Started = true; Send(b, "Start"); }
+					if (!b.m_Started && Runs(b)) { b.m_Started = true; s_Unstarted.Remove(b); Send(b, "Start"); }
 			}
 		}
 
@@ -394,6 +405,7 @@ namespace UnityEngine
 			s_Invokes.Clear();
 			s_Coroutines.Clear();
 			s_Destroys.Clear();
+			s_Unstarted.Clear();
 			Physics.s_Pairs.Clear();
 			Errors.Clear();
 			s_PendingScene = null;

@@ -123,10 +123,10 @@ namespace UnityEngine
 			foreach (Transform child in go.transform) Collect(child.gameObject, includeInactive, list);
 		}
 
-		public static GameObject Find(string name) { return EngineLoop.ActiveObjects().FirstOrDefault(g => g.name == name); }
-		public static GameObject FindWithTag(string tag) { return EngineLoop.ActiveObjects().FirstOrDefault(g => g.m_Tag == tag); }
+		public static GameObject Find(string name) { return EngineLoop.s_Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
+		public static GameObject FindWithTag(string tag) { return EngineLoop.s_Objects.FirstOrDefault(g => g.m_Tag == tag && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineLoop.ActiveObjects().Where(g => g.m_Tag == tag).ToArray(); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineLoop.s_Objects.Where(g => g.m_Tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
