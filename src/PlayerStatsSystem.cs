@@ -130,6 +130,8 @@ public class PlayerStatsSystem : MonoBehaviour
             }
             // The revive popup appears only when no partner is left alive.
             if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
+            // A starved leader hands the lead to a partner, as one killed in a fight does (Controller.gethit).
+            if (gameObject.tag == "Player") { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
         }
     }
 

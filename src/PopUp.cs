@@ -140,8 +140,10 @@ public class PopUp : MonoBehaviour
 		//to revive to life after video ads 
 	public void resurrectForFree() {
 		SingletonForScripts<UIReferenceManager>.Instance.ShowHud ();
-		FindObjectOfType<Controller> ().gameObject.tag = "Player";
-		FindObjectOfType<Controller> ().AliveAfterWatchVideo ();
+		// The leader is the Controller the player drives; wild foxes carry a Controller too.
+		Controller leader = System.Array.Find (FindObjectsOfType<Controller> (), c => c.isActive);
+		leader.gameObject.tag = "Player";
+		leader.AliveAfterWatchVideo ();
 		Destroy (gameObject);
 	}
 	//here is a fuction to buy attack items with Gems
