@@ -63,10 +63,13 @@ public static class Host
 		EngineLoop.Step();
 	}
 
-	// An object by name: active ones first, as a click can only reach what is shown.
+	// An object by name, "Name#n" the n-th of that name from 0: active ones first, as a click can only reach what is shown.
 	static GameObject Find(string name)
 	{
-		GameObject go = EngineLoop.AllObjects.OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault(g => g.name == name);
+		Match m = Regex.Match(name, @"^(.*)#(\d+)$");
+		int n = m.Success ? int.Parse(m.Groups[2].Value) : 0;
+		if (m.Success) name = m.Groups[1].Value;
+		GameObject go = EngineLoop.AllObjects.OrderBy(g => g.activeInHierarchy ? 0 : 1).Where(g => g.name == name).Skip(n).FirstOrDefault();
 		if (go == null) throw new ArgumentException("no object " + name);
 		return go;
 	}

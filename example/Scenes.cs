@@ -128,6 +128,8 @@ public static class Scenes
 			animal.transform.SetParent(animals.transform);
 		}
 		animals.transform.GetChild(0).GetComponent<Charactor>().WalkAreaName = "DeerArea";
+		// The vixen keeps Unity's name for a second copy, so she has no area to respawn at.
+		animals.transform.GetChild(4).name = "Fox (1)";
 		animals.transform.GetChild(4).GetComponent<Controller>().isFemale = true;
 		GameObject herd = Obj("Herd", animals.transform);
 		var formation = herd.AddComponent<GroupFormation>();
