@@ -77,8 +77,8 @@ public class PlyerSaveData : MonoBehaviour {
         GameObject.FindWithTag("TutorialManager").GetComponent<TutorialManager>().Tutorial_Start();
     }
     /// <summary>
-    /// Overwrites the record whose ID field contains the given ID, or else appends it under the
-    /// next number.
+    /// Overwrites the record whose ID field is the given ID, or else appends it under the next
+    /// number.
     /// </summary>
     public void SaveUnit(string ID, string Name, string Gender, Vector3 StartPosition,string tintColor)
     {
@@ -88,9 +88,7 @@ public class PlyerSaveData : MonoBehaviour {
         for (int i = 0; i < count; i++)
         {
 
-            // Contains matches part of an ID, so an ID that is a prefix of another can hit the
-            // wrong record.
-            if ((PlayerRecord[string.Empty + (i + 1)] != null) && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0].Contains(ID))
+            if ((PlayerRecord[string.Empty + (i + 1)] != null) && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0] == ID)
             {
                 Debug.Log("This id is there : " + ID);
                 PlayerRecord[string.Empty + (i + 1)] = RecordString;

@@ -1,8 +1,10 @@
 // Test helpers: each test starts as a new process would (empty world, fresh statics, its own save
 // folder) and drives the game through the start's host events.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,13 +12,18 @@ using Xunit;
 
 static class World
 {
+	// The statics as a process starts with them (their collections start empty).
+	static readonly Dictionary<FieldInfo, object> s_Start = new[] { typeof(UserPrefs), typeof(UnityEngine.Advertisements.Advertisement),
+		typeof(Prime31.GoogleIAB), typeof(GameAnalyticsSDK.GameAnalytics), typeof(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager) }
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
 	/// <summary>A new process: the world, the statics and the stand-ins start over; the save folder is kept unless fresh.</summary>
 	public static void NewProcess(bool freshSave = true)
 	{
 		EngineLoop.Reset();
-		foreach (Type t in new[] { typeof(UserPrefs), typeof(UnityEngine.Advertisements.Advertisement), typeof(Prime31.GoogleIAB),
-			typeof(GameAnalyticsSDK.GameAnalytics), typeof(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager) })
-			t.TypeInitializer.Invoke(null, null);
+		foreach (var f in s_Start)
+			f.Key.SetValue(null, f.Value is System.Collections.ICollection ? Activator.CreateInstance(f.Value.GetType()) : f.Value);
 		PreviewLabs.PlayerPrefs.Reload();
 		UnityEngine.Random.InitState(7);
 		if (freshSave)
