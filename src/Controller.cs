@@ -274,7 +274,7 @@ public class Controller : Animal {
         {
             if (NPCPlayer.PartnerAI.enabled == true)
             {
-                NPCPlayer.PartnerAI.SetVariableValue("Self", this.gameObject);
+                NPCPlayer.PartnerAI.SetVariableValue("Self", NPCPlayer.gameObject);
                 NPCPlayer.PartnerAI.SetVariableValue("MainPlayer", GameObject.FindWithTag("Player"));
                 NPCPlayer.PlayerRigidbody =NPCPlayer.GetComponent<Rigidbody>();
                 NPCPlayer._collisionSystem = NPCPlayer.GetComponent<PlayerCollisionSystem>();
