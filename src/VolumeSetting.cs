@@ -83,8 +83,8 @@ public class VolumeSetting : MonoBehaviour
 	{
 		SingletonForScripts<SoundManager>.Instance.playGameEffectSound ("Click");
 				if (CurrentVolume > 0) {		
-						AllBars [CurrentVolume].alpha = 0;
 						CurrentVolume--;		
+						AllBars [CurrentVolume].alpha = 0;
 				} else {
 						CurrentVolume = 0;
 						AllBars [CurrentVolume].alpha = 0;		
