@@ -131,7 +131,7 @@ public class PlayerStatsSystem : MonoBehaviour
             // The revive popup appears only when no partner is left alive.
             if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
             // A starved leader hands the lead to a partner, as one killed in a fight does (Controller.gethit).
-            if (gameObject.tag == "Player") { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
+            if (gameObject.tag == "Player" && GameObject.FindWithTag("PlayerPartner")) { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
         }
     }
 
