@@ -148,7 +148,8 @@ public static class Scenes
 		GameObject top = Obj("TopStats", hud);
 		var selection = top.AddComponent<PlayerSelectionSystem>();
 		top.AddComponent<CanvasGroup>();
-		top.AddComponent<Animator>();
+		// Its clip fades the bars in when the tutorial reaches them.
+		top.AddComponent<Animator>().EntryClip = () => top.GetComponent<CanvasGroup>().alpha = 1f;
 		var bars = new Image[4];
 		string[] barNames = { "Speed", "Health", "Hunger", "Thirst" };
 		for (int i = 0; i < 4; i++)

@@ -200,6 +200,9 @@ namespace UnityEngine
 	/// <summary>Keeps its parameters (floats, bools and triggers); nothing is animated.</summary>
 	public class Animator : Behaviour
 	{
+		/// <summary>What the controller's entry clip does to the scene, given by the scene (art is not here).</summary>
+		public Action EntryClip;
+		void OnEnable() { if (EntryClip != null) EntryClip(); }
 		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
