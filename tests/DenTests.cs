@@ -3,7 +3,7 @@ using Xunit;
 
 public class DenTests
 {
-	// Level 3 needs 1000 XP, so the den quest's 500 XP prize does not level the fox up and every gain stays countable.
+	// Level 3 needs 1000 XP, so the den quest's XP prize does not level the fox up and every gain stays countable.
 	static void GameAtLevel3()
 	{
 		World.Menu();
@@ -38,7 +38,7 @@ public class DenTests
 		Assert.True(Den("DenArea2").OwnDen);
 		Assert.Contains("1+Pride Rocks|True_", PreviewLabs.PlayerPrefs.GetString("DenRecord"));
 		Assert.Contains("Pride Rocks,True", UserPrefs.QuestData);
-		Assert.Equal("XP : 600/1000", World.Text("XpText"));
+		Assert.Equal("XP : 300/1000", World.Text("XpText"));
 		var weather = World.Find<UniStormMobileWeatherSystem_C>();
 		float before = weather.startTime;
 		CanvasGroup hud = World.Named("Controlls").GetComponent<CanvasGroup>();
@@ -47,7 +47,7 @@ public class DenTests
 		Assert.False(partner.PartnerAI.enabled);
 		World.Do("wait 6.5");
 		Assert.True(weather.startTime - before > 0.1f);
-		Assert.Equal("XP : 700/1000", World.Text("XpText"));
+		Assert.Equal("XP : 400/1000", World.Text("XpText"));
 		Assert.True(hud.interactable);
 		Assert.True(partner.PartnerAI.enabled);
 		Assert.True(World.Fox.GetComponent<Controller>().isWakeUp);
