@@ -104,6 +104,13 @@ public static class Host
 				field.text = arg;
 				args[0] = field;
 			}
+			else if (p == typeof(Color))
+			{
+				// A colour as RRGGBB, as a colour wheel would hand it on (set_color).
+				Color colour;
+				Color.TryParseHexString(arg, out colour);
+				args[0] = colour;
+			}
 			else args[0] = p.IsEnum ? Enum.Parse(p, arg) : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
 		}
 		method.Invoke(target, args);

@@ -113,7 +113,8 @@ public static class Scenes
 		log.AddComponent<BoxCollider>();
 		log.AddComponent<Rigidbody>().isKinematic = true;
 		log.AddComponent<WoodLogController>();
-		GameObject range = Obj("AIRange");
+		// The AI range travels with the camera, so it stays around the fox.
+		GameObject range = Obj("AIRange", cam.transform);
 		Trigger<SphereCollider>(range).radius = 40f;
 		range.AddComponent<ActiveObjectInRange>();
 

@@ -161,7 +161,7 @@ public class MenuTests
 	{
 		World.Game();
 		World.Do("press InGameMenu/GameObject.SetActive true");
-		World.Find<ColorPicker>().color = Color.red;
+		World.Do("press ColorPicker.set_color FF0000");
 		Assert.Equal(Color.red, World.Named("Preview").GetComponent<Image>().color);
 		World.Do("press ColorPicker.Apply", "press GameManager.OnHomeButtonPress 0", "wait 0.1");
 		Assert.Equal(0, UserPrefs.Gems);

@@ -238,8 +238,7 @@ public class WorldViewTests
 		World.Game();
 		GameObject deer = World.Named("Deer");
 		Assert.True(deer.GetComponent<BehaviorTree>().enabled && deer.GetComponent<NavMeshAgent>().enabled && deer.GetComponent<Animator>().enabled);
-		deer.transform.position = new Vector3(200f, 0f, 200f);
-		World.Do("wait 0.1");
+		World.Do("goto WoodLog", "wait 0.1");
 		Assert.False(deer.GetComponent<BehaviorTree>().enabled || deer.GetComponent<NavMeshAgent>().enabled || deer.GetComponent<Animator>().enabled);
 		World.NoErrors();
 	}
