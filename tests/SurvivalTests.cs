@@ -93,7 +93,7 @@ public class SurvivalTests
 		Assert.InRange(UserPrefs.CurrentLevelXP, 62f, 74f);
 		Assert.Equal(1, QuestManager.Instance.KillObjects[0].killNumberOfObject);
 		World.Do("wait 4");
-		Assert.Single(EngineLoop.AllObjects.Where(g => g.name == "Deer" && g.CompareTag("Enemy")));
+		Assert.Single(EngineLoop.AllObjects, g => g.name == "Deer" && g.CompareTag("Enemy"));
 		World.NoErrors();
 	}
 
