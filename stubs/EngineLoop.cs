@@ -56,14 +56,15 @@ namespace UnityEngine
 		internal static void Log(Exception e) { Errors.Add(e); Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 
 		static bool Runs(Component c) { return !c.m_Destroyed && c is Behaviour && ((Behaviour)c).m_Enabled && c.m_GameObject.activeInHierarchy; }
-		static List<MonoBehaviour> Running()
+		// A message to every running behaviour; one disabled or destroyed by an earlier one is skipped.
+		static void Broadcast(string message)
 		{
 			var list = new List<MonoBehaviour>();
 			foreach (GameObject g in s_Objects)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.m_Components)
 						if (c is MonoBehaviour && ((MonoBehaviour)c).m_Enabled) list.Add((MonoBehaviour)c);
-			return list;
+			foreach (MonoBehaviour b in list) if (Runs(b)) Send(b, message);
 		}
 
 		// ---------------------------------------------------------------- lifecycle
@@ -107,7 +108,7 @@ namespace UnityEngine
 		internal static bool IsSerializableClass(Type t)
 		{
 			return t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
-				&& (t.Assembly == typeof(Object).Assembly || !t.Assembly.GetName().Name.StartsWith("System") && t.Assembly != typeof(object).Assembly);
+				&& !t.Assembly.GetName().Name.StartsWith("System") && t.Assembly != typeof(object).Assembly;
 		}
 
 		static void Wake(Component c)
@@ -155,7 +156,7 @@ namespace UnityEngine
 			s_Unstarted.RemoveAll(b => b.m_Destroyed || b.m_Started);
 			for (int pass = 0; pass < 10; pass++)
 			{
-				var pending = s_Unstarted.Where(b => !b.m_GameObject.m_IsAsset && Runs(b)).ToList();
+				var pending = s_Unstarted.Where(Runs).ToList();
 				if (pending.Count == 0) return;
 				foreach (MonoBehaviour b in pending)
 					if (!b.m_Started && Runs(b)) { b.m_Started = true; s_Unstarted.Remove(b); Send(b, "Start"); }
@@ -212,9 +213,9 @@ namespace UnityEngine
 			s_Destroys.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + delay));
 		}
 
-		static void RunDestroys(bool all)
+		static void RunDestroys()
 		{
-			foreach (var d in s_Destroys.Where(d => all || d.Value <= Time.s_Time + 1e-9).ToList())
+			foreach (var d in s_Destroys.Where(d => d.Value <= Time.s_Time + 1e-9).ToList())
 			{
 				s_Destroys.Remove(d);
 				DestroyNow(d.Key);
@@ -276,13 +277,13 @@ namespace UnityEngine
 			map[src] = go;
 			map[src.transform] = go.transform;
 			foreach (Component c in src.m_Components.Skip(1)) map[c] = AddComponent(go, c.GetType(), false);
-			Transform st = src.transform, t = go.transform;
-			t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;
-			if (st is RectTransform) ((RectTransform)t).sizeDelta = ((RectTransform)st).sizeDelta;
-			if (parent != null) { t.m_Parent = parent; parent.m_Children.Add(t); }
-			foreach (Transform child in st) CopyTree(child.gameObject, t, map);
+			go.transform.SetParentSilently(parent);
+			foreach (Transform child in src.transform) CopyTree(child.gameObject, go.transform, map);
 			return go;
 		}
+
+		// The hierarchy and lifecycle state that a copy gets of its own.
+		static readonly HashSet<string> s_NotCopied = new HashSet<string> { "m_Parent", "m_Children", "m_Awoken", "m_Started", "m_OnEnableSent" };
 
 		// Serialized fields only (public, [SerializeField], or an engine component's own state); the rest
 		// keep what the constructor gave them, so no table or list is shared between copies.
@@ -291,10 +292,9 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || f.FieldType == typeof(List<Transform>) && t == typeof(Transform)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || s_NotCopied.Contains(f.Name)) continue;
 					bool engine = t.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(t);
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) && !engine) continue;
-					if (f.Name == "m_Parent" || f.Name == "m_Awoken" || f.Name == "m_Started" || f.Name == "m_OnEnableSent") continue;
 					object v;
 					if (TryCopyValue(f.GetValue(from), f.FieldType, map, out v)) f.SetValue(to, v);
 				}
@@ -376,18 +376,18 @@ namespace UnityEngine
 			{
 				s_FixedAccum -= Time.fixedDeltaTime;
 				Time.s_InFixed = true;
-				foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "FixedUpdate");
+				Broadcast("FixedUpdate");
 				Physics.Simulate();
 				Time.s_InFixed = false;
 				RunStarts();
 			}
 			Time.s_Time += Time.s_DeltaTime;
-			foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "Update");
+			Broadcast("Update");
 			NavMeshAgent.MoveAll();
 			RunInvokesAndCoroutines();
 			RunStarts();
-			foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "LateUpdate");
-			RunDestroys(false);
+			Broadcast("LateUpdate");
+			RunDestroys();
 			Input.EndFrame();
 		}
 

@@ -248,17 +248,17 @@ namespace UnityEngine
 			bool was = gameObject.activeInHierarchy;
 			Vector3 pos = position;
 			Quaternion rot = rotation;
-			if (m_Parent != null) m_Parent.m_Children.Remove(this);
-			m_Parent = p;
-			if (p != null) p.m_Children.Add(this);
+			SetParentSilently(p);
 			if (worldPositionStays) { position = pos; rotation = rot; }
 			EngineLoop.ActivationChanged(gameObject, was);
 		}
 
+		// Moves this transform under p with no activation messages.
 		internal void SetParentSilently(Transform p)
 		{
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			m_Parent = p;
+			if (p != null) p.m_Children.Add(this);
 		}
 
 		public int childCount { get { return m_Children.Count; } }
