@@ -107,7 +107,7 @@ public class Controller : Animal {
 	/*Stamina Behavior*/
 	private bool staminaRecord=false;
 	private float currentTime;
-	private float delay;
+	public float delay;
 	private float startTime;
 
     public void Start()

@@ -114,7 +114,18 @@ public class GameManager : SingletonForScripts<GameManager>
             }
         }
     }
+    // A level-up gives the player and its partners the new level's rates, as their own start does
     public void SetCurrentPlayerSetUp() { 
+        foreach (Controller Member in FindObjectsOfType<Controller>())
+        {
+            if (Member.CompareTag("Player") || Member.CompareTag("PlayerPartner"))
+            {
+                Member.GetComponent<PlayerStatsSystem>().Start_Hunger();
+                Member.GetComponent<PlayerStatsSystem>().Start_Thirst();
+                Member.GetComponent<PlayerStatsSystem>().PlayerStatsHandler.Start_Helath();
+                Member.delay = Constants.StaminaDescreaseLevel[UserPrefs.CurrentLevel];
+            }
+        }
     }
     public void UpdateTime(float value) { 
         GameObject.FindWithTag("UniStorm").GetComponent<UniStormMobileWeatherSystem_C>().startTime += value;

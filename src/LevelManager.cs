@@ -78,48 +78,49 @@ public class LevelManager : MonoBehaviour {
 
     public void IncreaseInXp(float Value)
     {
-   
-        if (CurrentLevelXP < MaxLevelXP)
+        CurrentLevelXP += Value;
+        UserPrefs.CurrentLevelXP = CurrentLevelXP;
+
+        // A gain can pass several thresholds: a level and two gems for each, up to the table's last level
+        int LastLevel = Constants.XpRequiredToCompleteLevel.Length - 1;
+        if (CurrentLevelXP >= MaxLevelXP && UserPrefs.CurrentLevel < LastLevel)
         {
-            CurrentLevelXP += Value;
-            UserPrefs.CurrentLevelXP = CurrentLevelXP;
-            
-            if (CurrentLevelXP >= MaxLevelXP)
-            {      
+            while (UserPrefs.CurrentLevel < LastLevel && CurrentLevelXP >= Constants.XpRequiredToCompleteLevel[UserPrefs.CurrentLevel])
+            {
                 UserPrefs.CurrentLevel++;
                 UserPrefs.Gems += 2;
-
-                StartCoroutine(ShowLevelUpPopUp());
-
-                if (GameObject.FindWithTag("Player"))
-                {
-                    Instantiate(Resources.Load(Constants.LevelUpEffect), GameObject.FindWithTag("Player").transform.position, Quaternion.identity);
-                }
-
-                GameManager.Instance.SetCurrentPlayerSetUp();
-                SoundManager.Instance.playGameEffectSound("LevelUp");
-                GameObject.Find("Level").GetComponentInChildren<Text>().text = "Lvl : " + (UserPrefs.CurrentLevel + 1).ToString();
-
-                if (!UserPrefs.hasRated)
-                {
-                    StartCoroutine(ShowRateUspopup());
-                }
-
-                if (UserPrefs.CurrentLevel >= 6 && UserPrefs.hasCub && !UserPrefs.isGrownCubUp)
-                {
-                    ActiveCubAsPartner();
-                }
-
-                Start_Xp();
-                UserPrefs.Save();
             }
-            else
+
+            StartCoroutine(ShowLevelUpPopUp());
+
+            if (GameObject.FindWithTag("Player"))
             {
-                GameObject Points = (GameObject)Instantiate(Resources.Load(Constants.GetPoints), Vector3.zero, Quaternion.identity);
-                Points.GetComponentInChildren<Text>().rectTransform.localPosition = new Vector3(Random.Range(-150, 150), 0, 0);
-                Points.GetComponentInChildren<Text>().text = "Xp +" + Value.ToString();
-                Destroy(Points, 1f);
+                Instantiate(Resources.Load(Constants.LevelUpEffect), GameObject.FindWithTag("Player").transform.position, Quaternion.identity);
             }
+
+            GameManager.Instance.SetCurrentPlayerSetUp();
+            SoundManager.Instance.playGameEffectSound("LevelUp");
+            GameObject.Find("Level").GetComponentInChildren<Text>().text = "Lvl : " + (UserPrefs.CurrentLevel + 1).ToString();
+
+            if (!UserPrefs.hasRated)
+            {
+                StartCoroutine(ShowRateUspopup());
+            }
+
+            if (UserPrefs.CurrentLevel >= 6 && UserPrefs.hasCub && !UserPrefs.isGrownCubUp)
+            {
+                ActiveCubAsPartner();
+            }
+
+            Start_Xp();
+            UserPrefs.Save();
+        }
+        else
+        {
+            GameObject Points = (GameObject)Instantiate(Resources.Load(Constants.GetPoints), Vector3.zero, Quaternion.identity);
+            Points.GetComponentInChildren<Text>().rectTransform.localPosition = new Vector3(Random.Range(-150, 150), 0, 0);
+            Points.GetComponentInChildren<Text>().text = "Xp +" + Value.ToString();
+            Destroy(Points, 1f);
         }
         setXp(CurrentLevelXP, MaxLevelXP);
     }

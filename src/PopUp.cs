@@ -63,6 +63,7 @@ public class PopUp : MonoBehaviour
 		switch (ID) {
 		case "BackButton":
 			//sed scene back to menu
+			SingletonForScripts<SoundManager>.Instance.PlayMusicAndSound ();
 			Destroy (gameObject);
 			SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.SetActive (false);
 			SingletonForScripts<UIReferenceManager>.Instance.ShowHud ();
@@ -81,6 +82,7 @@ public class PopUp : MonoBehaviour
 			break;
 		case "OK":
 			Destroy (gameObject);
+			SingletonForScripts<UIReferenceManager>.Instance.ShowHud ();
 			break;
 		case "Review":
 			//go to google play store on review tap
@@ -140,6 +142,7 @@ public class PopUp : MonoBehaviour
 		//to revive to life after video ads 
 	public void resurrectForFree() {
 		SingletonForScripts<UIReferenceManager>.Instance.ShowHud ();
+		SingletonForScripts<SoundManager>.Instance.PlayMusicAndSound ();
 		// The leader is the Controller the player drives; wild foxes carry a Controller too.
 		Controller leader = System.Array.Find (FindObjectsOfType<Controller> (), c => c.isActive);
 		leader.gameObject.tag = "Player";

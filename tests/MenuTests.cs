@@ -96,6 +96,7 @@ public class MenuTests
 		Assert.Same(fox, World.Fox);
 		Assert.False(fox.GetComponent<Controller>().IsDeath);
 		Assert.Equal(1f, World.Named("Controlls").GetComponent<CanvasGroup>().alpha);
+		Assert.False(SoundManager.Instance.AnimalSource.mute);
 		World.NoErrors();
 	}
 

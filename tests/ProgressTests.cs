@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -38,6 +39,20 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void AGainPastSeveralThresholdsLevelsUpForEachAndTheLastLevelStillTakesXp()
+	{
+		World.Game();
+		World.Do("press LevelManager.IncreaseInXp 260", "press LevelManager.GivePoints", "wait 0.1");
+		Assert.Equal(3, UserPrefs.CurrentLevel);
+		Assert.Equal(11, UserPrefs.Gems);
+		Assert.Equal("XP : 1260/1500", World.Text("XpText"));
+		World.Do("press LevelManager.IncreaseInXp 300000", "press LevelManager.IncreaseInXp 5", "wait 0.1");
+		Assert.Equal(Constants.XpRequiredToCompleteLevel.Length - 1, UserPrefs.CurrentLevel);
+		Assert.Equal("XP : 301265/200000", World.Text("XpText"));
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void ARatedPlayerIsNotAskedToRateOnLevelUp()
 	{
 		World.Game();
@@ -59,6 +74,8 @@ public class ProgressTests
 		Assert.True(World.Popup("Quest Complete"));
 		Assert.Equal("200", World.Named("Quest Complete(Clone)").GetComponentInChildren<Text>().text);
 		Assert.Equal(200f, UserPrefs.CurrentLevelXP);
+		World.Do("press Quest Complete(Clone)/PopUp.OnButtonPress OK");
+		Assert.Equal(1f, World.Named("Controlls").GetComponent<CanvasGroup>().alpha);
 		World.Do("press InGameMenu/GameObject.SetActive true");
 		Assert.Equal("Hunt 2 Rabbits", Mission("Mission2", "Discription"));
 		Assert.Equal("200 XP", Mission("Mission2", "Prize"));

@@ -150,6 +150,19 @@ public class SurvivalTests
 	}
 
 	[Fact]
+	public void ALevelUpGivesTheFoxAndItsPartnerTheNewLevelsDrainRates()
+	{
+		World.Game();
+		PlayerStatsSystem fox = Stats(), partner = Partner().GetComponent<PlayerStatsSystem>();
+		World.Do("press LevelManager.GivePoints");
+		float hunger = fox.CurrentHunger, thirst = partner.CurrentThirst;
+		World.Do("wait 8.2");
+		Assert.InRange(hunger - fox.CurrentHunger, 0.035f, 0.045f);
+		Assert.InRange(thirst - partner.CurrentThirst, 0.055f, 0.075f);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void AStarvedLeaderHandsTheLeadToAPartnerInsteadOfOpeningRevive()
 	{
 		World.Game();

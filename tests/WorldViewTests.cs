@@ -199,9 +199,11 @@ public class WorldViewTests
 		World.Do("key Escape", "wait 0.1");
 		Assert.True(World.Popup("Quit"));
 		Assert.Equal(0f, Hud());
+		Assert.True(SoundManager.Instance.MusicSource.mute);
 		World.Do("key Escape", "wait 0.1");
 		Assert.False(World.Popup("Quit"));
 		Assert.Equal(1f, Hud());
+		Assert.False(SoundManager.Instance.MusicSource.mute);
 		World.NoErrors();
 	}
 
