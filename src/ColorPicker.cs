@@ -8,6 +8,9 @@ public class ColorPicker : MonoBehaviour {
 	public Image ColorImage;
 	public Image SetColor;
 	private Color finalColor;
+	// The colour the fox had before the first unpaid preview
+	private Color previousColor;
+	private bool isPreview;
 
 	public void ResetColor(){
 		GameObject.FindWithTag ("Player").transform.FindChild ("Red Fox").GetComponent<SkinnedMeshRenderer> ().material.color = Color.white;
@@ -24,6 +27,10 @@ public class ColorPicker : MonoBehaviour {
 		}
 
 		set{
+			if (!isPreview) {
+				previousColor = color;
+				isPreview = true;
+			}
 			finalColor = value;
 			SetColor.color = value;
 			GameObject.FindWithTag ("Player").transform.FindChild ("Red Fox").GetComponent<SkinnedMeshRenderer> ().material.color = finalColor;
@@ -32,16 +39,22 @@ public class ColorPicker : MonoBehaviour {
 	public void Apply(){
 		SingletonForScripts<SoundManager>.Instance.playGameEffectSound ("Click");
 
-		// Charges 5 gems and saves straight away; with fewer gems nothing is charged, but the
-		// previewed colour stays on the model.
+		// Charges 5 gems and saves the colour with the fox straight away; with fewer gems nothing
+		// is charged and the preview comes off the model.
 		if (UserPrefs.Gems >= 5) {
 			GameObject.FindWithTag ("Player").transform.FindChild ("Red Fox").GetComponent<SkinnedMeshRenderer> ().material.color = finalColor;
 			UserPrefs.Gems -= 5;//Change value
 			UserPrefs.Save ();		//Save value
+			GameObject.FindWithTag ("Player").GetComponent<Controller> ().SaveData ();
 			Instantiate (Resources.Load ("UI/Purchase Successfully"));
 		} else {
+			if (isPreview) {
+				GameObject.FindWithTag ("Player").transform.FindChild ("Red Fox").GetComponent<SkinnedMeshRenderer> ().material.color = previousColor;
+				SetColor.color = previousColor;
+			}
 			Instantiate(Resources.Load("UI/ShortOfCoins"));
 		}
+		isPreview = false;
 
 		// The colour preview camera is closed whether or not the purchase went through.
 		if(GameObject.FindWithTag("Player").transform.FindChild("ColorCamera")){

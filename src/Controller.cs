@@ -1771,8 +1771,8 @@ public class Controller : Animal {
         _collisionSystem.ClanObject.GetComponent<PlayerStatsSystem>().enabled = true;
         _collisionSystem.ClanObject.GetComponent<PlayerStatsSystem>().Awake();
 
-        // A new save key is made before saving, so the joined unit is saved as a new record.
-        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = this.gameObject.name + Random.Range(1, 15); /*For Saving*/
+        // A new save key is made from the unit's own name before saving, so the joined unit is saved as a new record.
+        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = _collisionSystem.ClanObject.name + Random.Range(1, 15); /*For Saving*/
         
         _collisionSystem.ClanObject.GetComponent<Controller>().SaveData(); /*For Saving*/
 

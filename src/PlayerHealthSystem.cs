@@ -221,8 +221,8 @@ public class PlayerHealthSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The Player-tagged member is never removed. The retag lets the JoinClan trigger offer this
-	/// member again, then the card destroys itself.
+	/// The Player-tagged member is never removed. Its record leaves the save, the retag lets the
+	/// JoinClan trigger offer this member again, then the card destroys itself.
 	/// </summary>
 	public void RemoveFromClan()
 	{
@@ -233,6 +233,7 @@ public class PlayerHealthSystem : MonoBehaviour
 			StatsOf.GetComponent<PlayerStatsSystem>().enabled = false;
 			StatsOf.GetComponent<Controller>().IsEnemy = true;
 			StatsOf.gameObject.tag = "PlayerPartnerUnJoined";
+			GameObject.FindWithTag("LevelManager").GetComponent<PlyerSaveData>().RemoveUnit(StatsOf.GetComponent<Controller>().DataKey);
 			Destroy(this.gameObject);
 		}
 	}

@@ -101,6 +101,27 @@ public class PlyerSaveData : MonoBehaviour {
         GAManager.Instance.LogDesignEvent("GamePlay:Pride "+count);
         SaveRecord();
     }
+    /// <summary>
+    /// Removes the record whose ID field is the given ID; the records after it move down one
+    /// number, so the keys stay "1" to Count.
+    /// </summary>
+    public void RemoveUnit(string ID)
+    {
+        count = PlayerRecord.Count;
+        for (int i = 1; i <= count; i++)
+        {
+            if ((PlayerRecord[string.Empty + i] != null) && PlayerRecord[string.Empty + i].ToString().Split('|')[0] == ID)
+            {
+                for (; i < count; i++)
+                {
+                    PlayerRecord[string.Empty + i] = PlayerRecord[string.Empty + (i + 1)];
+                }
+                PlayerRecord.Remove(string.Empty + count);
+                SaveRecord();
+                return;
+            }
+        }
+    }
     public void ActiveCub()
     {
         if (UserPrefs.hasCub)

@@ -70,6 +70,34 @@ public class ClanTests
 	}
 
 	[Fact]
+	public void ARemovedPartnerLeavesTheSaveAndTheRecordsKeepTheirNumbers()
+	{
+		World.Game();
+		GameObject first = Join("Fox"), second = Join("Fox (1)");
+		World.Do("press " + Card(first) + "/PlayerHealthSystem.RemoveFromClan");
+		Assert.Equal(new[] { "1", "2" }, UserPrefs.PlayerRecord.Keys.Cast<string>().OrderBy(k => k));
+		Assert.StartsWith(second.GetComponent<Controller>().DataKey + "|", (string)UserPrefs.PlayerRecord["2"]);
+		World.Game(false);
+		Assert.Equal(new[] { second.name }, GameObject.FindGameObjectsWithTag("PlayerPartner").Select(p => p.name));
+		World.NoErrors();
+	}
+
+	[Fact]
+	public void ARejoinedPartnerIsSavedUnderItsOwnNameBesideTheLeader()
+	{
+		World.Game();
+		string leader = ((string)UserPrefs.PlayerRecord["1"]).Split('|')[0];
+		GameObject partner = Join("Fox");
+		World.Do("press " + Card(partner) + "/PlayerHealthSystem.RemoveFromClan", "goto StagArea", "goto " + partner.name, "wait 0.1", "press ControllerUi.onButtonPress JoinClan", "wait 0.1");
+		Assert.Equal("PlayerPartner", partner.tag);
+		Assert.StartsWith(partner.name, partner.GetComponent<Controller>().DataKey);
+		World.Game(false);
+		Assert.StartsWith(leader + "|Fennec|M|", (string)UserPrefs.PlayerRecord["1"]);
+		Assert.Equal(new[] { partner.name }, GameObject.FindGameObjectsWithTag("PlayerPartner").Select(p => p.name));
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void JoinClanIsNotOfferedAtTheCapOfTwoPartners()
 	{
 		World.Game();

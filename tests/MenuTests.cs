@@ -164,8 +164,9 @@ public class MenuTests
 		World.Do("press InGameMenu/GameObject.SetActive true");
 		World.Do("press ColorPicker.set_color FF0000");
 		Assert.Equal(Color.red, World.Named("Preview").GetComponent<Image>().color);
-		World.Do("press ColorPicker.Apply", "press GameManager.OnHomeButtonPress 0", "wait 0.1");
+		World.Do("press ColorPicker.Apply");
 		Assert.Equal(0, UserPrefs.Gems);
+		Assert.EndsWith("|FF0000_", PreviewLabs.PlayerPrefs.GetString("PlayerRecord"));
 		World.Game(false);
 		Assert.Equal(Color.red, Fur());
 		World.Do("press InGameMenu/GameObject.SetActive true", "press ColorPicker.ResetColor", "press ColorPicker.SendGender false");
@@ -180,8 +181,12 @@ public class MenuTests
 	{
 		World.Game();
 		UserPrefs.Gems = 4;
-		World.Do("press InGameMenu/GameObject.SetActive true", "press ColorPicker.Apply", "wait 0.1");
+		World.Do("press InGameMenu/GameObject.SetActive true", "press ColorPicker.set_color FF0000", "press ColorPicker.Apply", "wait 0.1");
 		Assert.Equal(4, UserPrefs.Gems);
+		Assert.Equal(Color.white, Fur());
+		Assert.Equal(Color.white, World.Named("Preview").GetComponent<Image>().color);
+		World.Do("press GameManager.SaveAllData");
+		Assert.EndsWith("|FFFFFF_", PreviewLabs.PlayerPrefs.GetString("PlayerRecord"));
 		Assert.True(World.Popup("ShortOfCoins"));
 		Assert.False(World.Popup("Purchase Successfully"));
 		World.NoErrors();
