@@ -63,13 +63,18 @@ public static class Host
 		EngineLoop.Step();
 	}
 
-	// An object by name, "Name#n" the n-th of that name from 0: active ones first, as a click can only reach what is shown.
-	static GameObject Find(string name)
+	// The objects of a name, "Name#n" only the n-th of that name from 0: active ones first, as a click can only reach what is shown.
+	static GameObject[] Named(string name)
 	{
 		Match m = Regex.Match(name, @"^(.*)#(\d+)$");
-		int n = m.Success ? int.Parse(m.Groups[2].Value) : 0;
 		if (m.Success) name = m.Groups[1].Value;
-		GameObject go = EngineLoop.AllObjects.OrderBy(g => g.activeInHierarchy ? 0 : 1).Where(g => g.name == name).Skip(n).FirstOrDefault();
+		var all = EngineLoop.AllObjects.OrderBy(g => g.activeInHierarchy ? 0 : 1).Where(g => g.name == name);
+		return (m.Success ? all.Skip(int.Parse(m.Groups[2].Value)).Take(1) : all).ToArray();
+	}
+
+	static GameObject Find(string name)
+	{
+		GameObject go = Named(name).FirstOrDefault();
 		if (go == null) throw new ArgumentException("no object " + name);
 		return go;
 	}
@@ -85,7 +90,8 @@ public static class Host
 		if (typeName == "GameObject") target = Find(objectName);
 		else
 		{
-			var candidates = (objectName == null ? EngineLoop.AllObjects : new[] { Find(objectName) })
+			// The first object of that name that has the component, as two things may share a name (the fruit and its storage slot).
+			var candidates = (objectName == null ? EngineLoop.AllObjects : Named(objectName))
 				.OrderBy(g => g.activeInHierarchy ? 0 : 1).SelectMany(g => g.GetComponents<Component>());
 			target = candidates.FirstOrDefault(c => c.GetType().Name == typeName);
 			if (target == null) throw new ArgumentException("no " + typeName + (objectName != null ? " on " + objectName : string.Empty));

@@ -128,6 +128,9 @@ public static class Scenes
 			animal.name = kinds[i];
 			animal.transform.SetParent(animals.transform);
 		}
+		// Two fruits to eat or store, named as the fruit quest and the eat marker read them.
+		foreach (Vector3 spot in new[] { new Vector3(6f, 0f, -6f), new Vector3(-6f, 0f, 8f) })
+			((GameObject)Object.Instantiate(Resources.Load(Constants.FruitObject), spot, Quaternion.identity)).name = "Fruit";
 		animals.transform.GetChild(0).GetComponent<Charactor>().WalkAreaName = "DeerArea";
 		// The vixen keeps Unity's name for a second copy, so she has no area to respawn at.
 		animals.transform.GetChild(4).name = "Fox (1)";

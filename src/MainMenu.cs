@@ -17,10 +17,12 @@ public class MainMenu : MonoBehaviour
 	}
 
 	// The shop request lasts until the menu closes: a menu opened for the first time gets its own
-	// Start after the popup's call, which must open the shop too
+	// Start after the popup's call, which must open the shop too. Closed, it goes back to its menu
+	// panel for the next opening.
 	public void ExitMenu()
 	{
 		DirectOpenShop = false;
+		Start();
 		gameObject.SetActive(false);
 		UIReferenceManager.Instance.ShowHud();
 	}

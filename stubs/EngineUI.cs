@@ -15,7 +15,9 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Type type;
 		public Sprite sprite;
-		public float fillAmount = 1f;
+		float m_FillAmount = 1f;
+		// Kept within 0 to 1, as the engine keeps it.
+		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 
 	public class Text : Graphic

@@ -75,7 +75,7 @@ public class DenTests
 		UserPrefs.fruits = 1;
 		Den("DenArea2").OwnDen = true;
 		World.Do("goto DenArea2", "press Fruit/Storage.DropItem");
-		GameObject fruit = GameObject.FindWithTag("Dead");
+		GameObject fruit = World.Named("StoreFruit(Clone)").transform.parent.gameObject;
 		Assert.Equal(World.Fox.transform.position + new Vector3(0f, 0f, 1f), fruit.transform.position);
 		Assert.Equal(0, UserPrefs.fruits);
 		Assert.Equal("0", Stock("Fruit"));

@@ -138,6 +138,9 @@ public class MenuTests
 		Assert.False(World.Popup("Buy"));
 		Assert.True(World.Named("ShopPanel").activeInHierarchy);
 		Assert.False(World.Named("MenuPanel").activeSelf);
+		World.Do("key Escape", "press InGameMenu/GameObject.SetActive true");
+		Assert.True(World.Named("MenuPanel").activeInHierarchy);
+		Assert.False(World.Named("ShopPanel").activeSelf);
 		World.NoErrors();
 	}
 

@@ -121,6 +121,15 @@ public class SurvivalTests
 	}
 
 	[Fact]
+	public void EatingAFruitOfTheSceneCountsTheFruitQuest()
+	{
+		World.Game();
+		World.Do("press QuestManager.EatQuestCheck Deer", "goto Fruit", "button Eat down", "wait 1.7", "button Eat up", "button Eat down", "wait 1.7", "button Eat up");
+		Assert.Contains("Eat,0,Fruit,True", UserPrefs.QuestData);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void HoldingDrinkInTheWaterQuenchesThirstAndCountsTheWaterTask()
 	{
 		World.Game();
