@@ -85,11 +85,11 @@ public class LevelManager : MonoBehaviour {
         int LastLevel = Constants.XpRequiredToCompleteLevel.Length - 1;
         if (CurrentLevelXP >= MaxLevelXP && UserPrefs.CurrentLevel < LastLevel)
         {
-            while (UserPrefs.CurrentLevel < LastLevel && CurrentLevelXP >= Constants.XpRequiredToCompleteLevel[UserPrefs.CurrentLevel])
+            do
             {
                 UserPrefs.CurrentLevel++;
                 UserPrefs.Gems += 2;
-            }
+            } while (UserPrefs.CurrentLevel < LastLevel && CurrentLevelXP >= Constants.XpRequiredToCompleteLevel[UserPrefs.CurrentLevel]);
 
             StartCoroutine(ShowLevelUpPopUp());
 
