@@ -1147,6 +1147,7 @@ public class Controller : Animal {
 
 
         SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("ElectricAttack", "electric-attack-up");
+        activeElectricAttack = false;
     }
 
 	public void ElectricAttackOnSelectedTarget(Transform target){

@@ -128,8 +128,8 @@ public class PlayerStatsSystem : MonoBehaviour
                 GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
                 gameObject.tag = "Untagged";
             }
-            // The revive popup appears only when no partner is left alive.
-            if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
+            // The revive popup appears only when the leader starves and no partner is left alive.
+            if (gameObject.tag == "Player" && GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
             // A starved leader hands the lead to a partner, as one killed in a fight does (Controller.gethit).
             if (gameObject.tag == "Player" && GameObject.FindWithTag("PlayerPartner")) { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
         }

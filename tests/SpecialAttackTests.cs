@@ -69,6 +69,16 @@ public class SpecialAttackTests
 	}
 
 	[Fact]
+	public void OnePressAfterAnElectricAttackMarksTheEnemiesAgain()
+	{
+		GameWithCharges(0, 2);
+		World.Do("press ControllerUi.onButtonPress ElectricAttack", "press ElectricTarget(Clone)#2/ElectricAttakMarkTarget.setFinalTarget", "wait 5");
+		World.Do("press ControllerUi.onButtonPress ElectricAttack");
+		Assert.NotEqual(0, Markers());
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void LockedPowerAttackIsBoughtForFiveGems()
 	{
 		GameWithCharges(0, 2);

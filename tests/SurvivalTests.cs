@@ -184,6 +184,19 @@ public class SurvivalTests
 	}
 
 	[Fact]
+	public void AStarvedPartnerDiesWithoutOpeningReviveWhileTheLeaderLives()
+	{
+		World.Game();
+		GameObject partner = Partner();
+		partner.GetComponent<PlayerStatsSystem>().CurrentHunger = 0.005f;
+		World.Do("wait 1");
+		Assert.True(partner.GetComponent<Controller>().IsDeath);
+		Assert.False(World.Popup("Revive"));
+		Assert.Equal(1f, World.Named("Controlls").GetComponent<CanvasGroup>().alpha);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void AnAnimalDiesAfterItsHealthPacksAndPaysTheKillXpOnce()
 	{
 		World.Game();
