@@ -56,8 +56,8 @@ public class Charactor : Animal
 			CharactorAnimator = GetComponent<Animator> ();
 			// Requires an object tagged "Player" with a Controller in the scene at start.
 			Player = GameObject.FindWithTag ("Player").GetComponent<Controller> ();
-			// The level manager is optional here, but gethit and getPowerhit call it without a
-			// check.
+			// The level manager is optional here, so gethit and getPowerhit give XP only when it is
+			// there.
 			if (GameObject.FindWithTag ("LevelManager")) {
 				levelManager = GameObject.FindWithTag ("LevelManager").GetComponent<LevelManager> ();
 			}
@@ -120,7 +120,7 @@ public class Charactor : Animal
         {
             SoundManager.Instance.playAnimalSound("Rhino");
         }
-        if (this.gameObject.name.Contains("Lion"))
+        if (this.gameObject.name.Contains("Lioness"))
         {
             SoundManager.Instance.playAnimalSound("Lioness");
         }
@@ -237,7 +237,7 @@ public class Charactor : Animal
 
 			// Each landed hit gives 3 to 6 XP, since the integer Random.Range excludes its upper
 			// bound.
-			levelManager.IncreaseInXp (Random.Range (3, 7));
+			if (levelManager) levelManager.IncreaseInXp (Random.Range (3, 7));
 			Invoke ("ResetHit", 1f);
 			if (HealthSystem) {
 				HealthSystem.transform.GetChild (0).GetComponent<HealthSystem> ().SetReferanceHealth (Health, getHealth (), HealthPack, getHealthPack ());
@@ -257,7 +257,7 @@ public class Charactor : Animal
 						IsDeath = true;
 						squirrelDeath();
 						//QuestKillDataSend
-						levelManager.IncreaseInXp (Constants.XpKillAnimal);
+						if (levelManager) levelManager.IncreaseInXp (Constants.XpKillAnimal);
 						QuestKillDataSend();
 						Invoke("initNewAndDestroyOld",4f);
 						Destroy (HealthSystem);
@@ -305,7 +305,7 @@ public class Charactor : Animal
         Start_Helath();
         setHealth(getHealth() - damageAmount);
 
-        levelManager.IncreaseInXp(Random.Range(3, 7));
+        if (levelManager) levelManager.IncreaseInXp(Random.Range(3, 7));
         if (HealthSystem)
         {
             HealthSystem.transform.GetChild(0).GetComponent<HealthSystem>().SetReferanceHealth(Health, getHealth(), HealthPack, getHealthPack());
@@ -324,7 +324,7 @@ public class Charactor : Animal
                 {
                     IsDeath = true;
                     //QuestkillData
-                    levelManager.IncreaseInXp(Constants.XpKillAnimal);
+                    if (levelManager) levelManager.IncreaseInXp(Constants.XpKillAnimal);
                     QuestKillDataSend();
                     Invoke("initNewAndDestroyOld", 4f);
                     
@@ -495,9 +495,9 @@ public class Charactor : Animal
 			GameObject PartnerMale = (GameObject)Instantiate (Resources.Load ("FOXNPC/FoxMalePartner"), transform.position, transform.rotation);
 			PartnerMale.GetComponent<Controller> ().Name = Name;
 			PartnerMale.name = Name;
-			// The save key is the wild animal's name plus a number from 1 to 14, so two partners
-			// from the same animal can share a key.
-			PartnerMale.GetComponent<Controller> ().DataKey = gameObject.name + Random.Range (1, 15);
+			// The save key is the wild animal's name plus the time in ticks, so two partners from
+			// animals of the same name still get keys of their own.
+			PartnerMale.GetComponent<Controller> ().DataKey = gameObject.name + System.DateTime.Now.Ticks;
 			PartnerMale.GetComponent<Controller> ().SaveData ();
 
 		} 
@@ -507,7 +507,7 @@ public class Charactor : Animal
 			GameObject PartnerFemale = (GameObject)Instantiate (Resources.Load ("FOXNPC/FoxFemalePartner"), transform.position, transform.rotation);
 			PartnerFemale.GetComponent<Controller> ().Name = Name;
 			PartnerFemale.name = Name;
-			PartnerFemale.GetComponent<Controller> ().DataKey = gameObject.name + Random.Range (1, 15);
+			PartnerFemale.GetComponent<Controller> ().DataKey = gameObject.name + System.DateTime.Now.Ticks;
 			PartnerFemale.GetComponent<Controller> ().SaveData ();
 		}
 

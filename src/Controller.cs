@@ -229,9 +229,9 @@ public class Controller : Animal {
 
 	public void SaveData(){
 		if (DataKey == null) {
-			// A new key is the object name plus a random number from 1 to 14, so two units with
-			// the same name can end up with the same key.
-			DataKey = this.gameObject.name+Random.Range(1,15);
+			// A new key is the object name plus the time in ticks, so two units with the same name
+			// still get keys of their own.
+			DataKey = this.gameObject.name+System.DateTime.Now.Ticks;
 		}
 		/*Gender*/
 		if (isFemale == true) 
@@ -307,11 +307,10 @@ public class Controller : Animal {
             if (LockedObject.transform.parent != null)
             {
                 
-               // A target with a parent is chased through the parent's InverseTransformVector of
-               // its position, matching how StarDistance was measured in
-               // ElectricAttackOnSelectedTarget.
-               ElectricObjDistance = Vector3.Distance(this.transform.position, ((LockedObject.transform.parent).transform.InverseTransformVector(LockedObject.transform.position)));
-               GetComponent<NavMeshAgent>().SetDestination(((LockedObject.transform.parent).transform.InverseTransformVector(LockedObject.transform.position)));
+               // A target with a parent is chased at its world position too, matching how
+               // StarDistance was measured in ElectricAttackOnSelectedTarget.
+               ElectricObjDistance = Vector3.Distance(this.transform.position, LockedObject.transform.position);
+               GetComponent<NavMeshAgent>().SetDestination(LockedObject.transform.position);
                
             }
             else
@@ -1178,7 +1177,7 @@ public class Controller : Animal {
         // from StarDistance.
         if(LockedObject.transform.parent != null )
         {
-            Enemy = (LockedObject.transform.parent).transform.InverseTransformVector(target.position);
+            Enemy = target.position;
 
         }else
         {
@@ -1773,7 +1772,7 @@ public class Controller : Animal {
         _collisionSystem.ClanObject.GetComponent<PlayerStatsSystem>().Awake();
 
         // A new save key is made from the unit's own name before saving, so the joined unit is saved as a new record.
-        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = _collisionSystem.ClanObject.name + Random.Range(1, 15); /*For Saving*/
+        _collisionSystem.ClanObject.GetComponent<Controller>().DataKey = _collisionSystem.ClanObject.name + System.DateTime.Now.Ticks; /*For Saving*/
         
         _collisionSystem.ClanObject.GetComponent<Controller>().SaveData(); /*For Saving*/
 

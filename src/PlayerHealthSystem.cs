@@ -55,6 +55,8 @@ public class PlayerHealthSystem : MonoBehaviour
 		else
 		{
 			DeathTimerText.text = string.Empty;
+			// A member alive again starts its next countdown at 15.
+			deathTimerStarted = false;
 			Update_IncreaseHelath();
 		}
 		SetSystem();
@@ -70,7 +72,9 @@ public class PlayerHealthSystem : MonoBehaviour
 			transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().SetTopStats(CurrentSpeed,MaxSpeed,CurrentHealth,MaxHealth,CurrentHunger,MaxHunger,CurrentThirst,MaxThirst);
 		}
 		
-		if(CurrentHealth < 1)
+		// A low card zeroes the top health bar only for the member it shows: the Player, or a dead
+		// leader once no Player is left.
+		if(CurrentHealth < 1 && (StatsOf.tag == "Player" || !GameObject.FindWithTag("Player")))
 		{
 			transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().Health.fillAmount = 0;
 		}

@@ -58,7 +58,8 @@ public class PlayerStatsSystem : MonoBehaviour
     }
     void FixedUpdate()
     {
-        if (isCub == false)
+        // Enemies have no HUD card and no drain timers, so they skip the drain as in Awake.
+        if (isCub == false && !GetComponent<Controller>().IsEnemy)
         {
             Update_descreaseThirst();// we descrease the Thirst level with the time.
             Update_descreaseHunger();// we descrease the Hunger level with the time.

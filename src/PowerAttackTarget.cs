@@ -15,7 +15,7 @@ public class PowerAttackTarget : MonoBehaviour {
 		if (Target.transform.parent != null) {
 			// The child is looked up by the name in inSidePlacement; if no child has that name,
 			// FindChild returns null and this throws.
-			Tposition = Camera.main.WorldToScreenPoint (Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild (inSidePlacement).transform.position));
+			Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 		} else {
 			Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 		}
@@ -25,11 +25,10 @@ public class PowerAttackTarget : MonoBehaviour {
 	public void Update () {
 		//Position relative to canvas
 		if (Target) { // enemy die then the reference will be null
-			// With a parent, the child's world position is passed through the parent's
-			// InverseTransformVector before projection, so the mark shifts with the parent's
-			// rotation and scale.
+			// With a parent too, the child's world position is projected, so the mark stays on it
+			// however the parent is moved, turned or scaled.
 			if (Target.transform.parent != null) {
-				Tposition = Camera.main.WorldToScreenPoint (Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild(inSidePlacement).transform.position));
+				Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild(inSidePlacement).transform.position);
 			} else {
 				Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 			}
@@ -48,10 +47,11 @@ public class PowerAttackTarget : MonoBehaviour {
 		}
 	}
 	public void ButtonPress(){//send power attack to target
-		Charactor charot = Target.GetComponent<Charactor>(); 
+		// A target destroyed since the mark was placed takes no hit, and the mark still goes.
+		Charactor charot = Target ? Target.GetComponent<Charactor>() : null;
 		// Destroy only takes effect at the end of the frame, so the hit below still runs; the
 		// Charactor reference is fetched first.
 		Destroy (this.gameObject);
-		charot.getPowerhit (55);
+		if (charot) charot.getPowerhit (55);
 	}
 }

@@ -98,6 +98,22 @@ public class ClanTests
 	}
 
 	[Fact]
+	public void PartnersFromWildFoxesOfOneNameKeepRecordsOfTheirOwn()
+	{
+		World.Game();
+		Defeat("Fox");
+		World.Do("wait 4.1");
+		// The same dice for both joins, so only the key's own form keeps the two apart.
+		Random.InitState(1);
+		World.Do("press ControllerUi.onButtonPress JoinClan", "wait 0.2");
+		Defeat("Fox");
+		Random.InitState(1);
+		World.Do("press ControllerUi.onButtonPress JoinClan", "wait 0.2");
+		Assert.Equal(3, UserPrefs.PlayerRecord.Count);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void JoinClanIsNotOfferedAtTheCapOfTwoPartners()
 	{
 		World.Game();

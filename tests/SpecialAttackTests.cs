@@ -69,6 +69,22 @@ public class SpecialAttackTests
 	}
 
 	[Fact]
+	public void MarkersAndTheDashFindEnemiesInATurnedGroup()
+	{
+		World.Game();
+		World.Named("AllAnimals").transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		World.Do("goto Stag", "press ControllerUi.onButtonPress PowerAttack", "wait 0.1");
+		PowerAttackTarget mark = Object.FindObjectOfType<PowerAttackTarget>();
+		Assert.Equal(Camera.main.WorldToScreenPoint(mark.Target.transform.FindChild(mark.inSidePlacement).position), mark.transform.position);
+		World.Do("wait 5.5", "press ControllerUi.onButtonPress ElectricAttack");
+		Transform target = World.Named("ElectricTarget(Clone)").GetComponent<ElectricAttakMarkTarget>().Target;
+		World.Do("press ElectricTarget(Clone)/ElectricAttakMarkTarget.setFinalTarget", "wait 5");
+		Assert.NotNull(target.parent);
+		Assert.True(Vector3.Distance(target.position, World.Fox.transform.position) < 9f);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void OnePressAfterAnElectricAttackMarksTheEnemiesAgain()
 	{
 		GameWithCharges(0, 2);

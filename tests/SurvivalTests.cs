@@ -193,6 +193,7 @@ public class SurvivalTests
 		Assert.True(partner.GetComponent<Controller>().IsDeath);
 		Assert.False(World.Popup("Revive"));
 		Assert.Equal(1f, World.Named("Controlls").GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(1f, World.Find<PlayerSelectionSystem>().Health.fillAmount);
 		World.NoErrors();
 	}
 
