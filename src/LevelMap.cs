@@ -221,6 +221,10 @@ public class LevelMap : MonoBehaviour {
 		BoarBlip.localPosition = new Vector3(xPosition / 2000 * Map.rect.width, yPosition / 2000 * Map.rect.height, 0f); //Set Position
 		BoarBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
 
+		xPosition = WolfArea.position.x - TerrainObject.position.x; yPosition = WolfArea.position.z - TerrainObject.position.z;
+		WolfBlip.localPosition = new Vector3(xPosition / 2000 * Map.rect.width, yPosition / 2000 * Map.rect.height, 0f); //Set Position
+		WolfBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+
 		xPosition = SeagullArea.position.x - TerrainObject.position.x; yPosition = SeagullArea.position.z - TerrainObject.position.z;
 		SeagullBlip.localPosition = new Vector3(xPosition / 2000 * Map.rect.width, yPosition / 2000 * Map.rect.height, 0f); //Set Position
 		SeagullBlip.localEulerAngles = new Vector3(0f, 0f, 0f);

@@ -547,6 +547,10 @@ public class QuestManager : SingletonForScripts<QuestManager>
 
         if (!GameObject.FindWithTag("PopUp")){
             yield return new WaitForSeconds(2.5f);
+            // A prize that waited alongside this one may have opened its popup meanwhile.
+            while (GameObject.FindWithTag("PopUp")){
+                yield return new WaitForSeconds(1f);
+            }
 
             GameObject QuestComplete = (GameObject)Instantiate(Resources.Load("UI/Quest Complete"), Vector3.zero, Quaternion.identity);
 

@@ -78,6 +78,9 @@ public class TouchCamera : MonoBehaviour {
 					
 					}
 				}
+				// The drag goes on from where the finger is now, so only the movement since the last
+				// frame turns and tilts the camera.
+				oldTouchPositions[0] = newTouchPosition;
 			}
 		}
 		else{

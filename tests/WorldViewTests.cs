@@ -75,6 +75,7 @@ public class WorldViewTests
 		Assert.Equal(new Vector2(-15f, 15f), (Vector2)map.homeBlip1.localPosition);
 		Vector3 deer = World.Named("DeerArea").transform.position;
 		Assert.Equal(deer.z / 2f, map.DeerBlip.localPosition.y, 3);
+		Assert.Equal(World.Named("WolfArea").transform.position.z / 2f, map.WolfBlip.localPosition.y, 3);
 		Assert.Equal(0.05f, World.Named("MapScroll").GetComponent<ScrollRect>().horizontalNormalizedPosition, 3);
 		World.NoErrors();
 	}
@@ -103,7 +104,7 @@ public class WorldViewTests
 	{
 		World.Game();
 		SmoothFollow follow = World.Find<SmoothFollow>();
-		World.Do("touch 600,300", "touch 720,240", "release", "touch 500,300 700,300", "touch 400,300 800,300", "release", "wait 0.1");
+		World.Do("touch 600,300", "touch 720,240", "wait 0.1", "release", "touch 500,300 700,300", "touch 400,300 800,300", "release", "wait 0.1");
 		Assert.Equal(2f, follow.RotationY, 3);
 		Assert.Equal(4f, follow.height, 3);
 		Assert.Equal(6f, follow.distance, 3);
