@@ -533,12 +533,13 @@ public class Charactor : Animal
     {
         if (other.gameObject.tag == "Water")
         {
+            // The current speed is stored before being forced to 3 so OnTriggerExit can restore
+            // it. An agent already sunk by another water trigger keeps the speed it stored there.
+            if (GetComponent<NavMeshAgent>().baseOffset != -0.5f)
+                storeSpeed = (float)GetComponent<BehaviorTree>().GetVariable("Speed").GetValue();
+
             // The agent sinks by half a unit in water and returns to its normal offset on exit.
             GetComponent<NavMeshAgent>().baseOffset = -0.5f;
-
-            // The current speed is stored before being forced to 3 so OnTriggerExit can restore
-            // it; entering a second water trigger before leaving would store 3.
-            storeSpeed = (float)GetComponent<BehaviorTree>().GetVariable("Speed").GetValue();
             GetComponent<BehaviorTree>().SetVariableValue("Speed", 3f);
            
         }
