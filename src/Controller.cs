@@ -259,8 +259,7 @@ public class Controller : Animal {
 		float x = float.Parse(temp[0]);
 		float y = float.Parse(temp[1]);
 		float z = float.Parse(temp[2]);
-		Vector3 rValue = new Vector3(x, y, z);
-		return rValue;
+		return new Vector3(x, y, z);
 	}
 
     /*This is call when player is changed*/
@@ -1360,9 +1359,7 @@ public class Controller : Animal {
 
 			setEnemyToPartner();
 			if (_Move.y > 0.8f) {
-				int i = UnityEngine.Random.Range (0, 2);
-
-				switch (i) {
+				switch (UnityEngine.Random.Range (0, 2)) {
 				case 0:
 					PlayAnimation ("Attack");
 
@@ -1372,9 +1369,7 @@ public class Controller : Animal {
 					break;
 				}
 			} else {
-				int i = UnityEngine.Random.Range (0, 3);
-
-				switch (i) {
+				switch (UnityEngine.Random.Range (0, 3)) {
 				case 0:
 					PlayAnimation ("AttackRightStill");
 
@@ -1394,9 +1389,7 @@ public class Controller : Animal {
         else  if (_Move.y > 0.8f)
         {
          
-				int i = UnityEngine.Random.Range (0, 3);
-
-				switch (i) {
+				switch (UnityEngine.Random.Range (0, 3)) {
 				case 0:
 					PlayAnimation ("Attack");
 
@@ -1412,9 +1405,7 @@ public class Controller : Animal {
 			
 			
 		} else {
-				int i = UnityEngine.Random.Range (0, 3);
-
-				switch (i) {
+				switch (UnityEngine.Random.Range (0, 3)) {
 				case 0:
 					PlayAnimation ("AttackRightStill");
 
@@ -1716,7 +1707,7 @@ public class Controller : Animal {
 			// Only the first mating ever makes a cub. The hasCub flag is saved so later matings do
 			// not spawn another.
 			if (UserPrefs.hasCub == false) {
-				Instantiate ((GameObject)Resources.Load ("FOXNPC/Cub"), this.transform.position, Quaternion.identity);
+				Instantiate (Resources.Load ("FOXNPC/Cub"), this.transform.position, Quaternion.identity);
 				UserPrefs.hasCub = true;
 				UserPrefs.Save ();
 			}
@@ -1727,8 +1718,7 @@ public class Controller : Animal {
 	public GameObject GetRandomPoint(){
 		// Random.Range with integers leaves out the upper bound, so this returns PointA, PointB or
 		// PointC.
-		int i = Random.Range (0, 3);
-		switch(i){
+		switch(Random.Range (0, 3)){
 		case 0:
 			return this.transform.FindChild ("PointA").gameObject;
 		case 1:

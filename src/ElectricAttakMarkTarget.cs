@@ -25,7 +25,7 @@ public class ElectricAttakMarkTarget : MonoBehaviour {
 				if(!TargetMarkImage.enabled) {
 					TargetMarkImage.enabled = true;
 				}
-				TargetMarkImage.rectTransform.position = new Vector3(Tposition.x, Tposition.y, Tposition.z);
+				TargetMarkImage.rectTransform.position = Tposition;
 			}
 			else {
 				if (TargetMarkImage.enabled) {

@@ -68,7 +68,7 @@ public class GrabObject : MonoBehaviour
 
         // Checks this object's name, not PlayerObject's; otherwise AI, physics and navigation stay
         // off after the drop.
-        if (base.gameObject.name.Contains("Cub"))
+        if (gameObject.name.Contains("Cub"))
         {
             if (PlayerObject.GetComponent<Charactor>())
             {

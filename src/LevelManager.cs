@@ -133,7 +133,7 @@ public class LevelManager : MonoBehaviour {
 
         SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:LevelUp"+UserPrefs.CurrentLevel);
 
-        GameObject levelUp = (GameObject)Instantiate(Resources.Load(Constants.LevelUp), Vector3.zero, Quaternion.identity);
+        Instantiate(Resources.Load(Constants.LevelUp), Vector3.zero, Quaternion.identity);
     }
 
     IEnumerator ShowRateUspopup()

@@ -21,7 +21,7 @@ public class PlyerSaveData : MonoBehaviour {
     /// "ID|Name|Gender|Position|Color".
     /// </summary>
     public Hashtable PlayerRecord = new Hashtable();
-    Controller tempClass = new Controller();
+    Controller tempClass;
 
 	// Use this for initialization
 	void Start () {
@@ -36,8 +36,6 @@ public class PlyerSaveData : MonoBehaviour {
             temp = (GameObject)Instantiate(Resources.Load("Prefabs/PlayerFox"), PlayerStartPosition.position, Quaternion.identity);
             // The ID is the name followed by a number from 1 to 14.
             ID = Name + Random.Range(1, 15);
-            // At this point this Controller was made with new and is replaced on the next lines.
-            tempClass.DataKey = ID;
             RecordString = ID + "|" + Name + "|" + "M" + "|" + PlayerStartPosition.position.ToString() + "|" + temp.transform.FindChild("Red Fox").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
             PlayerRecord.Add((++count).ToString(), RecordString);
             SaveRecord();
@@ -149,7 +147,6 @@ public class PlyerSaveData : MonoBehaviour {
     public void LoadRecord()
     {
         UserPrefs.Load();
-        PlayerRecord = new Hashtable();
         PlayerRecord = UserPrefs.PlayerRecord;
 
         // Only records "1" to "3" are read, so at most two partners are restored; record "1" must

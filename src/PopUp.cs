@@ -99,7 +99,7 @@ public class PopUp : MonoBehaviour
 		case "Yes":
 			//Do for review tap
 			Destroy (gameObject);
-			Instantiate((GameObject)Resources.Load ("UI/RateUs"));
+			Instantiate(Resources.Load ("UI/RateUs"));
 			break;
 		case "No":
 			SingletonForScripts<SoundManager>.Instance.PlayMusicAndSound ();
@@ -157,10 +157,10 @@ public class PopUp : MonoBehaviour
 				UserPrefs.Gems -= 5;
 				UserPrefs.PowerAttack += 1;
 				UserPrefs.Save ();
-				Instantiate ((GameObject)Resources.Load ("UI/Unlocked Successfully"));
+				Instantiate (Resources.Load ("UI/Unlocked Successfully"));
 				SingletonForScripts<GameManager>.Instance.SpecialAttackButtons ();
 			} else {
-				Instantiate ((GameObject)Resources.Load ("UI/ShortOfCoins"));
+				Instantiate (Resources.Load ("UI/ShortOfCoins"));
 			}
 		}
 
@@ -170,11 +170,11 @@ public class PopUp : MonoBehaviour
 				UserPrefs.Gems -= 10;
 				UserPrefs.ElectricAttack += 1;
 				UserPrefs.Save ();
-				Instantiate ((GameObject)Resources.Load ("UI/Unlocked Successfully"));
+				Instantiate (Resources.Load ("UI/Unlocked Successfully"));
 				SingletonForScripts<GameManager>.Instance.SpecialAttackButtons ();
 
 			} else {
-				Instantiate ((GameObject)Resources.Load ("UI/ShortOfCoins"));
+				Instantiate (Resources.Load ("UI/ShortOfCoins"));
 			}
 		}
 	}

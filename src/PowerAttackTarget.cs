@@ -37,7 +37,7 @@ public class PowerAttackTarget : MonoBehaviour {
 				if(!TargetMarkImage.enabled) {
 					TargetMarkImage.enabled = true;
 				}
-				TargetMarkImage.rectTransform.position = new Vector3(Tposition.x, Tposition.y, Tposition.z);
+				TargetMarkImage.rectTransform.position = Tposition;
 			}
 			else {
 				if (TargetMarkImage.enabled) {

@@ -86,7 +86,7 @@ public class QuestManager : SingletonForScripts<QuestManager>
 	{
 		// Needs an object tagged "LevelManager" with a LevelManager component. Without it the
 		// prize coroutine fails when it awards XP.
-		levelManager = (GameObject.FindWithTag ("LevelManager")).GetComponent("LevelManager") as LevelManager;
+		levelManager = GameObject.FindWithTag ("LevelManager").GetComponent<LevelManager> ();
 
 		// Blink after 15 seconds, then every 25 seconds;
 		InvokeRepeating ("blink", 15, 25);

@@ -81,9 +81,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public TutorialState NextState(TutorialState CurrentTutorial)
     {
-        int next = (int)CurrentTutorial;
-        next = next + 1;
-        return (TutorialState)next;
+        return CurrentTutorial + 1;
     }
 
     public void ShowTutorial()

@@ -121,8 +121,7 @@ public class WeatherChanger : MonoBehaviour {
 		if (obj.gameObject.CompareTag("Player")) {
 			// The int overload's max is exclusive, so this gives 1 to 3: Sunny, LightRain or
 			// MostlyCloudy, each one in three.
-			int ranTime=Random.Range (1, 4);
-			randomWeatherChange (ranTime);
+			randomWeatherChange (Random.Range (1, 4));
 		}
 	}
 
@@ -193,8 +192,7 @@ public class WeatherChanger : MonoBehaviour {
 
 	void changeRain(){
 		// Gives 1 to 3, so the default branch is never taken here.
-		int value=Random.Range (1, 4);
-		switch(value){
+		switch(Random.Range (1, 4)){
 		case 1:
 			changeWeather (weatherType.LightRain);
 			break;
@@ -230,8 +228,7 @@ public class WeatherChanger : MonoBehaviour {
 
 			case "WeatherChange":
 				// Gives 1 to 9, one value per case in changeWeather(int).
-				int ranVal = Random.Range (1, 10);
-				changeWeather (ranVal);
+				changeWeather (Random.Range (1, 10));
 				break;
 
 			default:
