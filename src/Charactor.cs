@@ -73,8 +73,8 @@ public class Charactor : Animal
 			//Setting Walk Area for object
 			if (WalkAreaName != string.Empty) {
 
-				foreach (Transform tt in GameObject.Find (WalkAreaName).transform.GetComponentsInChildren<Transform> ()) {
-					AreaList.Value.Add (tt.gameObject);
+				foreach (Transform child in GameObject.Find (WalkAreaName).transform.GetComponentsInChildren<Transform> ()) {
+					AreaList.Value.Add (child.gameObject);
 				}
 				transform.GetComponent<BehaviorTree> ().SetVariable ("WalkArea", AreaList);
 			}
@@ -368,9 +368,9 @@ public class Charactor : Animal
 		if (GameObject.Find (gameObject.name.Replace("(Clone)",string.Empty)+"Area")) {
 			// The new animal lands up to 20 units off on x and 40 on z from the area centre, with
 			// y unchanged.
-			GameObject k = (GameObject)Instantiate (Resources.Load ("FOXNPC/"+gameObject.name.Replace("(Clone)",string.Empty)), GameObject.Find (gameObject.name.Replace("(Clone)",string.Empty)+"Area").transform.position+new Vector3(Random.Range(-20,20),0,Random.Range(-40,40)), Quaternion.identity);
+			GameObject respawned = (GameObject)Instantiate (Resources.Load ("FOXNPC/"+gameObject.name.Replace("(Clone)",string.Empty)), GameObject.Find (gameObject.name.Replace("(Clone)",string.Empty)+"Area").transform.position+new Vector3(Random.Range(-20,20),0,Random.Range(-40,40)), Quaternion.identity);
 			// The name is reset so the clone's own death finds the same prefab and area again.
-			k.name = gameObject.name.Replace ("(Clone)", string.Empty);
+			respawned.name = gameObject.name.Replace ("(Clone)", string.Empty);
 		}
 	}
 

@@ -24,7 +24,7 @@ public class Controller : Animal {
     public GameObject FlyEffect;
     public SmoothFollow CameraSmoothFollow;
     public AudioClip RoarSound;
-    private float StoreRunSpeed;
+    private float StoreWalkSpeed;
     private float ElectricObjDistance;
     private int ClawNumber;
     private float eatStartTime;
@@ -72,7 +72,7 @@ public class Controller : Animal {
     private GameObject RunEffect;
     private GameObject FootEffect;
 
-    private bool down = false;
+    private bool widenView = false;
 
 	private Vector2 _Move;
 
@@ -85,7 +85,7 @@ public class Controller : Animal {
 
     private float offset;
 	//--------------- Player Behavior
-	private float StarDistance;
+	private float StartDistance;
 	public BehaviorTree PartnerAI;
 	public BehaviorTree EnemeyAI;
 
@@ -156,9 +156,9 @@ public class Controller : Animal {
         
 		PlayerPosition = this.transform.position;
 
-		// StoreRunSpeed keeps the starting WalkSpeed, so sprint, grab and stamina reset can bring
+		// StoreWalkSpeed keeps the starting WalkSpeed, so sprint, grab and stamina reset can bring
 		// the speed back.
-		StoreRunSpeed = WalkSpeed;
+		StoreWalkSpeed = WalkSpeed;
 
 		runtime = 2f;
 
@@ -268,8 +268,8 @@ public class Controller : Animal {
         // Each controller with its partner tree enabled is pointed at the new leader, and its
         // cached rigidbody and collision system are refreshed. Enemy trees then get the new
         // "Player"-tagged object as their target.
-        Controller[] _plrControl= FindObjectsOfType<Controller>();
-        foreach (Controller NPCPlayer in _plrControl)
+        Controller[] controllers= FindObjectsOfType<Controller>();
+        foreach (Controller NPCPlayer in controllers)
         {
             if (NPCPlayer.PartnerAI.enabled == true)
             {
@@ -280,9 +280,9 @@ public class Controller : Animal {
             }
         }
 
-        GameObject[] EnemyesTree = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        foreach (GameObject Target in EnemyesTree)
+        foreach (GameObject Target in enemies)
         {
             Target.GetComponent<BehaviorTree>().SetVariableValue("PlayerTarget",GameObject.FindWithTag("Player"));
         }
@@ -307,7 +307,7 @@ public class Controller : Animal {
             {
                 
                // A target with a parent is chased at its world position too, matching how
-               // StarDistance was measured in ElectricAttackOnSelectedTarget.
+               // StartDistance was measured in ElectricAttackOnSelectedTarget.
                ElectricObjDistance = Vector3.Distance(this.transform.position, LockedObject.transform.position);
                GetComponent<NavMeshAgent>().SetDestination(LockedObject.transform.position);
                
@@ -320,7 +320,7 @@ public class Controller : Animal {
 
             // The trigger distance depends on how far away the target was when the attack began:
             // over 80 gives 25, 30 to 80 gives 18, and 30 or less gives 9.
-            if (StarDistance > 80f)
+            if (StartDistance > 80f)
             {
                 if (ElectricObjDistance < 25f)
                 {
@@ -330,7 +330,7 @@ public class Controller : Animal {
 
             }
 
-            if (StarDistance <= 80f && StarDistance > 30f)
+            if (StartDistance <= 80f && StartDistance > 30f)
             {
                 if (ElectricObjDistance < 18f)
                 {
@@ -341,7 +341,7 @@ public class Controller : Animal {
 
             // While still out of range the method returns here, so ground checks, input and
             // stamina are skipped for the whole electric dash.
-            if (StarDistance <= 30f && ElectricObjDistance < 9f)
+            if (StartDistance <= 30f && ElectricObjDistance < 9f)
             {
                 measureDistance = false;
                 ElectricJumpEffect();
@@ -444,8 +444,8 @@ public class Controller : Animal {
     {
         _collisionSystem.isSprint = false;
         staminaRecord = false;
-        WalkSpeed = StoreRunSpeed;
-        down = false;
+        WalkSpeed = StoreWalkSpeed;
+        widenView = false;
         
         SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Sprint", "sprint-up");
     }
@@ -455,14 +455,14 @@ public class Controller : Animal {
         
         // FOV grows by 20 degrees per second while sprinting until it passes 80, then shrinks back
         // toward 70. The sky and ground cameras follow the main camera with one more step applied.
-        if (down == true && Camera.main.fieldOfView <=80)
+        if (widenView == true && Camera.main.fieldOfView <=80)
         {
             Camera.main.fieldOfView = Camera.main.fieldOfView + Time.deltaTime * 20;
             GameObject.Find("skyCam").GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView + Time.deltaTime * 20;
             GameObject.Find("GroundCam").GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView + Time.deltaTime * 20;
         }
 
-        if (down == false && Camera.main.fieldOfView >70)
+        if (widenView == false && Camera.main.fieldOfView >70)
         {
             Camera.main.fieldOfView = Camera.main.fieldOfView - Time.deltaTime * 20;
             GameObject.Find("skyCam").GetComponent<Camera>().fieldOfView = Camera.main.fieldOfView - Time.deltaTime * 20;
@@ -472,10 +472,10 @@ public class Controller : Animal {
 
     private void JumpForword()
     {
-        Vector3 go = this.transform.position;
-        go.z = go.z + 40f;
+        Vector3 target = this.transform.position;
+        target.z = target.z + 40f;
 
-        this.transform.position =Vector3.Lerp(this.transform.position, go , 3f * Time.deltaTime);
+        this.transform.position =Vector3.Lerp(this.transform.position, target , 3f * Time.deltaTime);
     }
 
     private void ResetCameraRotationOnMove()
@@ -982,13 +982,13 @@ public class Controller : Animal {
                  Collider[] col = Physics.OverlapSphere(this.transform.position, 100f);
 
                 
-                int ls = 0;
+                int markedCount = 0;
                  foreach (Collider c in col)
                  {
                      // At most 10 enemies within 100 units get an on-screen marker.
-                     if (c.gameObject.tag == "Enemy" && ls < 10)
+                     if (c.gameObject.tag == "Enemy" && markedCount < 10)
                      {
-                         ls++;
+                         markedCount++;
                          GameObject ElectricTarget = (GameObject)Instantiate(Resources.Load("UIPrefabs/ElectricTarget"));
                          ElectricTarget.transform.parent = hud.transform;
                          ElectricTarget.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -1076,7 +1076,7 @@ public class Controller : Animal {
                 _collisionSystem.TargetEatObject.GetComponent<GrabObject>().UnJoinObject();
                 isGrabed = false;
                 SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Sprint");
-                WalkSpeed = StoreRunSpeed;
+                WalkSpeed = StoreWalkSpeed;
             }
 
         }
@@ -1114,7 +1114,7 @@ public class Controller : Animal {
 					startTime = Time.time;
 					staminaRecord =true;
                 }
-                down = true;
+                widenView = true;
 
 				WalkSpeed = SprintSpeed;
 
@@ -1123,9 +1123,9 @@ public class Controller : Animal {
 			if (_collisionSystem.isSprint) {
 				staminaRecord = false;
 				startTime = Time.time;
-                WalkSpeed = StoreRunSpeed;
+                WalkSpeed = StoreWalkSpeed;
 
-                down = false;
+                widenView = false;
                 SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Sprint", "sprint-up");
 			}
 			_collisionSystem.isSprint = !_collisionSystem.isSprint;
@@ -1170,20 +1170,20 @@ public class Controller : Animal {
 
         LockedObject = target.gameObject;
 
-        Vector3 Enemy;
+        Vector3 targetPosition;
 
-        // The target point and StarDistance are fixed here. FixedUpdate chooses its trigger range
-        // from StarDistance.
+        // The target point and StartDistance are fixed here. FixedUpdate chooses its trigger range
+        // from StartDistance.
         if(LockedObject.transform.parent != null )
         {
-            Enemy = target.position;
+            targetPosition = target.position;
 
         }else
         {
-            Enemy = target.position;
+            targetPosition = target.position;
         }
         
-        StarDistance = Vector3.Distance(this.transform.position, Enemy);
+        StartDistance = Vector3.Distance(this.transform.position, targetPosition);
         // Time scale is reset in case an earlier slowed-time attack left it changed.
         Time.timeScale = 1f;
         GetComponent<NavMeshAgent>().enabled = true;
@@ -1204,13 +1204,13 @@ public class Controller : Animal {
         LockedObject.GetComponent<Charactor>().enabled = false;
         LockedObject.GetComponent<NavMeshAgent>().enabled = false;
 
-        GetComponent<NavMeshAgent>().SetDestination(Enemy);
+        GetComponent<NavMeshAgent>().SetDestination(targetPosition);
         GetComponent<NavMeshAgent>().speed =100f;
         GetComponent<NavMeshAgent>().acceleration = 12f;
 
         CharactorAnimator.SetFloat("Walk", 1);
         CharactorAnimator.SetFloat("Sneak", 0);
-        down = true;
+        widenView = true;
         smoothTransition();
         HideTargetButton();
     }
@@ -1283,7 +1283,7 @@ public class Controller : Animal {
 
     private void ResetSpecialAttack()
     {
-        down = false;
+        widenView = false;
         smoothTransition();
         SingletonForScripts<UIReferenceManager>.Instance.ShowSpecificHud("Controlls");
         ClawNumber = UnityEngine.Random.Range(1, 4);
@@ -1420,8 +1420,8 @@ public class Controller : Animal {
 			}
 			// RunSpeed and the sprint FOV flag are reset after every attack press. The stamina
 			// timers are left as they are.
-			RunSpeed = StoreRunSpeed;
-		    down = false;
+			RunSpeed = StoreWalkSpeed;
+		    widenView = false;
     }
 
 	private void CreateSphareColliderOnAttack(){
@@ -1731,14 +1731,14 @@ public class Controller : Animal {
 		}
 	}
 
-    private void placePointonBody(GameObject hud, GameObject c,string value)
+    private void placePointonBody(GameObject hud, GameObject enemy,string value)
     {
         GameObject Pointer = (GameObject)Instantiate(Resources.Load("UIPrefabs/PowerAttackTarget"));
         Pointer.transform.parent = hud.transform;
         Pointer.transform.localScale = new Vector3(1f, 1f, 1f);
         Pointer.GetComponent<PowerAttackTarget>().inSidePlacement = value;
-        Pointer.GetComponent<PowerAttackTarget>().Target = c.gameObject;
-        LockedObject = c.gameObject;
+        Pointer.GetComponent<PowerAttackTarget>().Target = enemy.gameObject;
+        LockedObject = enemy.gameObject;
     }
 
     public void JoinClanAgain()

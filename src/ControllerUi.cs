@@ -59,9 +59,9 @@ public class ControllerUi : MonoBehaviour {
     {
         // Waits until no other popup is open, checking once a second.
         while (GameObject.FindWithTag("PopUp")) { Debug.Log("there is popup"); yield return new WaitForSeconds(1f); }
-        GameObject tempPopUp = (GameObject)Instantiate(Resources.Load("UI/Buy"));
-        if(ID.Contains("Power")) tempPopUp.GetComponent<PopUp>().BuyPowerAttack = true;
-        if (ID.Contains("Electric")) tempPopUp.GetComponent<PopUp>().BuyElectricAttack = true;
+        GameObject buyPopUp = (GameObject)Instantiate(Resources.Load("UI/Buy"));
+        if(ID.Contains("Power")) buyPopUp.GetComponent<PopUp>().BuyPowerAttack = true;
+        if (ID.Contains("Electric")) buyPopUp.GetComponent<PopUp>().BuyElectricAttack = true;
         isClicked = false;
     }
 }

@@ -116,10 +116,10 @@ public class DenScript : MonoBehaviour
 			if(FruitAmount>0)
 			{
                 FruitAmount--;
-                GameObject temp = Instantiate(Resources.Load("FOXNPC/Fruit"), GameObject.FindWithTag("Player").transform.position + new Vector3(0, 0, 1),Quaternion.identity) as GameObject;
+                GameObject fruit = Instantiate(Resources.Load("FOXNPC/Fruit"), GameObject.FindWithTag("Player").transform.position + new Vector3(0, 0, 1),Quaternion.identity) as GameObject;
                 // Renamed so the spawned item does not carry the "(Clone)" suffix that Instantiate
                 // adds.
-                temp.name = "Fruit";
+                fruit.name = "Fruit";
 			}
 			if(FruitAmount<=0)
 			{
@@ -147,8 +147,8 @@ public class DenScript : MonoBehaviour
 			if(MeatAmount>0)
 			{
                 MeatAmount--;
-                GameObject temp = Instantiate(Resources.Load("FOXNPC/Meat"), GameObject.FindWithTag("Player").transform.position + new Vector3(0, 0, 1), Quaternion.identity) as GameObject;
-                temp.name = "Meat";
+                GameObject meat = Instantiate(Resources.Load("FOXNPC/Meat"), GameObject.FindWithTag("Player").transform.position + new Vector3(0, 0, 1), Quaternion.identity) as GameObject;
+                meat.name = "Meat";
 			}
 			if(MeatAmount<=0)
 			{

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ElectricAttakMarkTarget : MonoBehaviour {
 	public Transform Target;
-	private Vector3 Tposition;
+	private Vector3 screenPosition;
 	public Image TargetMarkImage;
   
 	// Use this for initialization
@@ -18,14 +18,14 @@ public class ElectricAttakMarkTarget : MonoBehaviour {
 	public void Update () {
 		//Position relative to canvas
 		if (Target) { // enemy die then the reference will be null
-			Tposition = Camera.main.WorldToScreenPoint(Target.position);
+			screenPosition = Camera.main.WorldToScreenPoint(Target.position);
 			// A negative screen z means the target is behind the camera, so the mark is hidden
 			// instead of drawn mirrored.
-			if (Tposition.z > 0) {
+			if (screenPosition.z > 0) {
 				if(!TargetMarkImage.enabled) {
 					TargetMarkImage.enabled = true;
 				}
-				TargetMarkImage.rectTransform.position = Tposition;
+				TargetMarkImage.rectTransform.position = screenPosition;
 			}
 			else {
 				if (TargetMarkImage.enabled) {

@@ -20,8 +20,8 @@ public class LevelMap : MonoBehaviour {
 		// Requires a Player-tagged object in the scene when Start runs.
 		Player = GameObject.FindWithTag ("Player").transform;
 
-		GameObject[] go = GameObject.FindGameObjectsWithTag ("Area");
-		foreach(GameObject g in go)
+		GameObject[] areas = GameObject.FindGameObjectsWithTag ("Area");
+		foreach(GameObject g in areas)
 		{
 			// Matching is by exact, case-sensitive object name. An area whose name matches no case
 			// leaves its field unassigned, and Update then throws every frame.

@@ -20,7 +20,7 @@ public class PlayerStatsSystem : MonoBehaviour
     public PlayerHealthSystem PlayerStatsHandler;
     PlayerSelectionSystem PlayerSelectionSystemObj;
 
-    GameObject tempObj;
+    GameObject PlayerHud;
 
     float ThirstStartTime;
     float Thirstdelay;
@@ -366,11 +366,11 @@ public class PlayerStatsSystem : MonoBehaviour
     {
         // Moves the active player's panel and its parent to the top of the HUD list; this needs
         // the HUD to have been instantiated first.
-        if (gameObject.tag == "Player" && tempObj.transform.parent.childCount > 1)
+        if (gameObject.tag == "Player" && PlayerHud.transform.parent.childCount > 1)
         {
-            tempObj.transform.parent.SetSiblingIndex(0);
+            PlayerHud.transform.parent.SetSiblingIndex(0);
 
-            tempObj.transform.SetSiblingIndex(0);
+            PlayerHud.transform.SetSiblingIndex(0);
         }
     }
     //Hud end here
@@ -380,14 +380,14 @@ public class PlayerStatsSystem : MonoBehaviour
         if (GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea"))
         {
             // The prefab instance replaces this empty object, which is left behind in the scene.
-            tempObj = new GameObject();
-            if (!isCub) tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Player1"));
-            if (isCub) tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Cub"));
-            tempObj.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
-            tempObj.transform.localScale = new Vector3(1, 1, 1);
+            PlayerHud = new GameObject();
+            if (!isCub) PlayerHud = (GameObject)Instantiate(Resources.Load("UIPrefabs/Player1"));
+            if (isCub) PlayerHud = (GameObject)Instantiate(Resources.Load("UIPrefabs/Cub"));
+            PlayerHud.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
+            PlayerHud.transform.localScale = new Vector3(1, 1, 1);
             if (!isCub)
             {
-                PlayerStatsHandler = tempObj.GetComponent<PlayerHealthSystem>();
+                PlayerStatsHandler = PlayerHud.GetComponent<PlayerHealthSystem>();
                 PlayerStatsHandler.StatsOf = gameObject;
             }
         }

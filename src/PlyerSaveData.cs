@@ -11,7 +11,7 @@ public class PlyerSaveData : MonoBehaviour {
     public GameObject AllAnimals;
     public List<GameObject> Pride;
     public string RecordString;
-    private GameObject temp;
+    private GameObject fox;
     private int count;
     private string Name;
     private string ID;
@@ -21,7 +21,7 @@ public class PlyerSaveData : MonoBehaviour {
     /// "ID|Name|Gender|Position|Color".
     /// </summary>
     public Hashtable PlayerRecord = new Hashtable();
-    Controller tempClass;
+    Controller foxController;
 
 	// Use this for initialization
 	void Start () {
@@ -33,17 +33,17 @@ public class PlyerSaveData : MonoBehaviour {
         {
             Name = Constants.Main_Lion_Names[0];
             count = PlayerRecord.Count;
-            temp = (GameObject)Instantiate(Resources.Load("Prefabs/PlayerFox"), PlayerStartPosition.position, Quaternion.identity);
+            fox = (GameObject)Instantiate(Resources.Load("Prefabs/PlayerFox"), PlayerStartPosition.position, Quaternion.identity);
             // The ID is the name followed by a number from 1 to 14.
             ID = Name + Random.Range(1, 15);
-            RecordString = ID + "|" + Name + "|" + "M" + "|" + PlayerStartPosition.position.ToString() + "|" + temp.transform.FindChild("Red Fox").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
+            RecordString = ID + "|" + Name + "|" + "M" + "|" + PlayerStartPosition.position.ToString() + "|" + fox.transform.FindChild("Red Fox").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
             PlayerRecord.Add((++count).ToString(), RecordString);
             SaveRecord();
-            tempClass = temp.GetComponent<Controller>();
-            tempClass.Data = RecordString;
-            tempClass.SetData();
+            foxController = fox.GetComponent<Controller>();
+            foxController.Data = RecordString;
+            foxController.SetData();
 
-            Camera.main.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = temp.transform.FindChild("FollowTarget").transform;
+            Camera.main.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = fox.transform.FindChild("FollowTarget").transform;
         }
         else
         {
@@ -134,9 +134,9 @@ public class PlyerSaveData : MonoBehaviour {
         UserPrefs.hasCub = false;
         UserPrefs.isGrownCubUp = true;
 
-        GameObject tempLion=(GameObject)Instantiate(Resources.Load("FOXNPC/FoxMalePartner"), GameObject.FindWithTag("Player").transform.position + new Vector3(15, 0, -15), Quaternion.identity);
-        tempLion.GetComponent<Controller>().Name = Constants.Lion_Names[Random.Range(0, Constants.Lion_Names.Length)];
-        tempLion.gameObject.name = tempLion.GetComponent<Controller>().Name;
+        GameObject grownCub=(GameObject)Instantiate(Resources.Load("FOXNPC/FoxMalePartner"), GameObject.FindWithTag("Player").transform.position + new Vector3(15, 0, -15), Quaternion.identity);
+        grownCub.GetComponent<Controller>().Name = Constants.Lion_Names[Random.Range(0, Constants.Lion_Names.Length)];
+        grownCub.gameObject.name = grownCub.GetComponent<Controller>().Name;
         UserPrefs.Save();
     }
     public void SaveRecord()
@@ -155,43 +155,43 @@ public class PlyerSaveData : MonoBehaviour {
         {
             if (i == 0)
             {
-                temp = (GameObject)Instantiate(Resources.Load("Prefabs/PlayerFox"), PlayerStartPosition.position, Quaternion.identity);
-                tempClass = temp.GetComponent<Controller>();
-                tempClass.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
-                tempClass.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
-                tempClass.SetData();
-                Camera.main.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = temp.transform.FindChild("FollowTarget").transform;
+                fox = (GameObject)Instantiate(Resources.Load("Prefabs/PlayerFox"), PlayerStartPosition.position, Quaternion.identity);
+                foxController = fox.GetComponent<Controller>();
+                foxController.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
+                foxController.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
+                foxController.SetData();
+                Camera.main.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = fox.transform.FindChild("FollowTarget").transform;
             }
             else
             {
                 if (PlayerRecord[string.Empty + (i + 1)] != null)
                 {
 
-                    // Records with a gender other than "M" or "F" leave temp pointing at the
+                    // Records with a gender other than "M" or "F" leave fox pointing at the
                     // previous object.
                     if (PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[2] == "M")
                     {
-                        temp = (GameObject)Instantiate(Resources.Load("FOXNPC/FoxMalePartner"), Vector3.zero, Quaternion.identity);
-                        tempClass = temp.GetComponent<Controller>();
-                        tempClass.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
-                        tempClass.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
-                        tempClass.SetData();
+                        fox = (GameObject)Instantiate(Resources.Load("FOXNPC/FoxMalePartner"), Vector3.zero, Quaternion.identity);
+                        foxController = fox.GetComponent<Controller>();
+                        foxController.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
+                        foxController.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
+                        foxController.SetData();
 
 
                     }
                     if (PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[2] == "F")
                     {
-                        temp = (GameObject)Instantiate(Resources.Load("FOXNPC/FoxFemalePartner"), Vector3.zero, Quaternion.identity);
-                        tempClass = temp.GetComponent<Controller>();
-                        tempClass.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
-                        tempClass.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
-                        tempClass.SetData();
+                        fox = (GameObject)Instantiate(Resources.Load("FOXNPC/FoxFemalePartner"), Vector3.zero, Quaternion.identity);
+                        foxController = fox.GetComponent<Controller>();
+                        foxController.DataKey = PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0];
+                        foxController.Data = PlayerRecord[string.Empty + (i + 1)].ToString();
+                        foxController.SetData();
 
                     }
                     // Turning the agent off and on again makes it attach to the NavMesh at its new
                     // position.
-                    temp.GetComponent<NavMeshAgent>().enabled = false;
-                    temp.GetComponent<NavMeshAgent>().enabled = true; 
+                    fox.GetComponent<NavMeshAgent>().enabled = false;
+                    fox.GetComponent<NavMeshAgent>().enabled = true; 
                 }
 
             }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class PowerAttackTarget : MonoBehaviour {
 	public GameObject Target;
 	public string inSidePlacement;
-	private Vector3 Tposition;
+	private Vector3 screenPosition;
 	public Image TargetMarkImage;
 
 	// Use this for initialization
@@ -15,9 +15,9 @@ public class PowerAttackTarget : MonoBehaviour {
 		if (Target.transform.parent != null) {
 			// The child is looked up by the name in inSidePlacement; if no child has that name,
 			// FindChild returns null and this throws.
-			Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
+			screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 		} else {
-			Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
+			screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 		}
 	}
 	
@@ -28,16 +28,16 @@ public class PowerAttackTarget : MonoBehaviour {
 			// With a parent too, the child's world position is projected, so the mark stays on it
 			// however the parent is moved, turned or scaled.
 			if (Target.transform.parent != null) {
-				Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild(inSidePlacement).transform.position);
+				screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild(inSidePlacement).transform.position);
 			} else {
-				Tposition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
+				screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 			}
 			// Negative z means the point is behind the camera, so the mark is hidden.
-			if (Tposition.z > 0) {
+			if (screenPosition.z > 0) {
 				if(!TargetMarkImage.enabled) {
 					TargetMarkImage.enabled = true;
 				}
-				TargetMarkImage.rectTransform.position = Tposition;
+				TargetMarkImage.rectTransform.position = screenPosition;
 			}
 			else {
 				if (TargetMarkImage.enabled) {
@@ -48,10 +48,10 @@ public class PowerAttackTarget : MonoBehaviour {
 	}
 	public void ButtonPress(){//send power attack to target
 		// A target destroyed since the mark was placed takes no hit, and the mark still goes.
-		Charactor charot = Target ? Target.GetComponent<Charactor>() : null;
+		Charactor character = Target ? Target.GetComponent<Charactor>() : null;
 		// Destroy only takes effect at the end of the frame, so the hit below still runs; the
 		// Charactor reference is fetched first.
 		Destroy (this.gameObject);
-		if (charot) charot.getPowerhit (55);
+		if (character) character.getPowerhit (55);
 	}
 }

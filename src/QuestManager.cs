@@ -128,38 +128,38 @@ public class QuestManager : SingletonForScripts<QuestManager>
 		// Records are separated by '+' and then by '|', and fields by ','. A record is read as
 		// kind, count, name, completed flag, prize, detail. A detail that contains ',' or '|'
 		// would shift or split the fields.
-		string[] quest = UserPrefs.QuestData.Split ('+');
+		string[] groups = UserPrefs.QuestData.Split ('+');
 
 		KillObjects = new List <KillSameTypeQuest> ();
 		EatObj = new List <EatType> ();
 		TaskObj = new List <Task> ();
 
-		foreach (string splite  in quest) 
+		foreach (string group  in groups) 
 		{
-			string [] type = splite.Split ('|');
+			string [] records = group.Split ('|');
 
-			foreach (string data in type) 
+			foreach (string record in records) 
 			{
 				// Splitting a trailing '|' or a leading '+' gives an empty record. That record has
-				// only key[0], so it matches no kind and is skipped. A non-empty record with fewer
+				// only fields[0], so it matches no kind and is skipped. A non-empty record with fewer
 				// than six fields throws.
-				string [] key = data.Split (',');
+				string [] fields = record.Split (',');
 
 				// Kinds are matched with Contains, so one record can match more than one kind. A
 				// kind of "kill" and "Den" would be added to both lists.
-				if(key[0].Contains ("kill"))
+				if(fields[0].Contains ("kill"))
 				{
 					KillSameTypeQuest newQuest = new KillSameTypeQuest ();
 				
-					newQuest.KillObjectName = key [2];
+					newQuest.KillObjectName = fields [2];
 
-					newQuest.killNumberOfObject= int.Parse(key [1]);
+					newQuest.killNumberOfObject= int.Parse(fields [1]);
 				
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 
 					// Completed quests are dropped while reading. After the next save they are no
 					// longer in the stored string at all.
@@ -167,104 +167,104 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					KillObjects.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Den"))
+				if (fields[0].Contains ("Den"))
 				{
 					Task newQuest = new Task();
-					newQuest.Name = key [2];
+					newQuest.Name = fields [2];
 					
-					newQuest.Number= int.Parse(key [1]);
+					newQuest.Number= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						TaskObj.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Eat"))
+				if (fields[0].Contains ("Eat"))
 				{
 					EatType newQuest = new EatType();
 
-					newQuest.EatName = key [2];
+					newQuest.EatName = fields [2];
 					
-					newQuest.EatNumber= int.Parse(key [1]);
+					newQuest.EatNumber= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 					
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						EatObj.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Drink"))
+				if (fields[0].Contains ("Drink"))
 				{
 					Task newQuest = new Task();
-					newQuest.Name = key [2];
+					newQuest.Name = fields [2];
 					
-					newQuest.Number= int.Parse(key [1]);
+					newQuest.Number= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 					
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						TaskObj.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Attack"))
+				if (fields[0].Contains ("Attack"))
 				{
 					Task newQuest = new Task();
-					newQuest.Name = key [2];
+					newQuest.Name = fields [2];
 					
-					newQuest.Number= int.Parse(key [1]);
+					newQuest.Number= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 					
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						TaskObj.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Find"))
+				if (fields[0].Contains ("Find"))
 				{
 					Task newQuest = new Task();
-					newQuest.Name = key [2];
+					newQuest.Name = fields [2];
 					
-					newQuest.Number= int.Parse(key [1]);
+					newQuest.Number= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 					
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						TaskObj.Add (newQuest);
 				}
 
-				if (key[0].Contains ("Mate"))
+				if (fields[0].Contains ("Mate"))
 				{
 					Task newQuest = new Task();
-					newQuest.Name = key [2];
+					newQuest.Name = fields [2];
 					
-					newQuest.Number= int.Parse(key [1]);
+					newQuest.Number= int.Parse(fields [1]);
 					
-					newQuest.isQuestCompleted = bool.Parse(key [3]);
+					newQuest.isQuestCompleted = bool.Parse(fields [3]);
 
-					newQuest.Prize = int.Parse(key[4]);
+					newQuest.Prize = int.Parse(fields[4]);
 					
-					newQuest.Detail = key [5];
+					newQuest.Detail = fields [5];
 					
 					if(!newQuest.isQuestCompleted)
 						TaskObj.Add (newQuest);

@@ -41,8 +41,8 @@ public class UserPrefs : MonoBehaviour{
 	public static int Meat = 0;
 	public static int AttackPowerLevel = 1;
 
-	private static string temp = string.Empty;
-	private static string dentemp = string.Empty;
+	private static string playerRecordText = string.Empty;
+	private static string denRecordText = string.Empty;
 
 	public static bool isIgnoreAds = false;
 	public static bool isUpsightConfigured = false;
@@ -54,16 +54,16 @@ public class UserPrefs : MonoBehaviour{
 	{
 		// ConvertToString appends to these, so clearing them first keeps a repeated Save from
 		// writing the records twice.
-		temp = string.Empty;
-		dentemp = string.Empty;
+		playerRecordText = string.Empty;
+		denRecordText = string.Empty;
 		ConvertToString ();
 		PreviewLabs.PlayerPrefs.SetInt ("CurrentLevel",CurrentLevel);
 		PreviewLabs.PlayerPrefs.SetFloat ("CurrentLevelXP",CurrentLevelXP);
 		PreviewLabs.PlayerPrefs.SetInt ("Gems",Gems);
 		PreviewLabs.PlayerPrefs.SetString ("QuestData",QuestData);
 		PreviewLabs.PlayerPrefs.SetInt ("QuestCompleted",QuestCompleted);
-		PreviewLabs.PlayerPrefs.SetString("PlayerRecord",temp);
-		PreviewLabs.PlayerPrefs.SetString("DenRecord",dentemp);
+		PreviewLabs.PlayerPrefs.SetString("PlayerRecord",playerRecordText);
+		PreviewLabs.PlayerPrefs.SetString("DenRecord",denRecordText);
 		PreviewLabs.PlayerPrefs.SetBool("IsTutorialFinished",IsTutorialFinished);
 		PreviewLabs.PlayerPrefs.SetBool("isMenuTutorialFinished",isMenuTutorialFinished);
 		PreviewLabs.PlayerPrefs.SetBool("isSound",isSound);
@@ -130,8 +130,8 @@ public class UserPrefs : MonoBehaviour{
 		CurrentLevel = PreviewLabs.PlayerPrefs.GetInt("CurrentLevel",CurrentLevel);
 		CurrentLevelXP = float.Parse(PreviewLabs.PlayerPrefs.GetString("CurrentLevelXP",CurrentLevelXP.ToString()));
 		Gems = PreviewLabs.PlayerPrefs.GetInt("Gems",Gems);
-		temp = PreviewLabs.PlayerPrefs.GetString("PlayerRecord",temp);
-		dentemp = PreviewLabs.PlayerPrefs.GetString("DenRecord",dentemp);
+		playerRecordText = PreviewLabs.PlayerPrefs.GetString("PlayerRecord",playerRecordText);
+		denRecordText = PreviewLabs.PlayerPrefs.GetString("DenRecord",denRecordText);
 		ElectricAttack = PreviewLabs.PlayerPrefs.GetInt("ElectricAttack",ElectricAttack);
 		PowerAttack = PreviewLabs.PlayerPrefs.GetInt("PowerAttack",PowerAttack);
 		QuestData = PreviewLabs.PlayerPrefs.GetString("QuestData",QuestData);
@@ -173,12 +173,12 @@ public class UserPrefs : MonoBehaviour{
 	{
 		for (int i = 0; i < PlayerRecord.Count; i++) {
 			if (PlayerRecord [string.Empty + (i + 1)] != null) {
-				temp = temp + (i + 1) + "+" + PlayerRecord [string.Empty + (i + 1)] + "_";		
+				playerRecordText = playerRecordText + (i + 1) + "+" + PlayerRecord [string.Empty + (i + 1)] + "_";		
 			}
 		}
 		for (int i = 0; i < DenRecord.Count; i++) {
 			if (DenRecord [string.Empty + (i + 1)] != null) {
-				dentemp = dentemp + (i + 1) + "+" + DenRecord [string.Empty + (i + 1)] + "_";
+				denRecordText = denRecordText + (i + 1) + "+" + DenRecord [string.Empty + (i + 1)] + "_";
 			}
 		}
 	}
@@ -188,25 +188,25 @@ public class UserPrefs : MonoBehaviour{
 		// Values must contain neither '+' nor '_'. The trailing '_' leaves an empty last piece,
 		// which is skipped below. Keys and values come back as strings, whatever type they had
 		// when saved.
-		string[] res = temp.Split('_');
+		string[] res = playerRecordText.Split('_');
 		foreach (string _val in res) {
 			if (_val != string.Empty) {
-				string[] a = _val.Split ('+');
-				for (int i = 0; i < a.Length; i+=2) {
+				string[] pair = _val.Split ('+');
+				for (int i = 0; i < pair.Length; i+=2) {
 					// A key already in the table keeps its value over the stored one.
-					if (!PlayerRecord.ContainsKey (a [i])) {
-						PlayerRecord.Add (a [i], a [i + 1]);
+					if (!PlayerRecord.ContainsKey (pair [i])) {
+						PlayerRecord.Add (pair [i], pair [i + 1]);
 					}
 				}
 	 		}
 		}
-		string[] dres = dentemp.Split('_');
+		string[] dres = denRecordText.Split('_');
 		foreach (string _val in dres) {
 			if (_val != string.Empty) {
-				string[] a = _val.Split ('+');
-				for (int i = 0; i < a.Length; i+=2) {
-					if (!DenRecord.ContainsKey (a [i])) {
-						DenRecord.Add (a [i], a [i + 1]);
+				string[] pair = _val.Split ('+');
+				for (int i = 0; i < pair.Length; i+=2) {
+					if (!DenRecord.ContainsKey (pair [i])) {
+						DenRecord.Add (pair [i], pair [i + 1]);
 					}
 				}
  			}

@@ -27,9 +27,9 @@ public class VolumeSetting : MonoBehaviour
 		CurrentVolume = UserPrefs.GameVolume;
 		}
 	
-		foreach (CanvasGroup var in AllBars) 
+		foreach (CanvasGroup bar in AllBars) 
 		{
-			var.alpha = 0;
+			bar.alpha = 0;
 		}
 		for(int i=0;i<CurrentVolume;i++)
 		{
