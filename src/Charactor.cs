@@ -222,7 +222,7 @@ public class Charactor : Animal
 		// once per second from this path.
 		if (!ishit) {
 
-			Start_Helath ();
+			Start_Health ();
 			PlaySound();
 			if (!HealthSystem) {
 				HealthSystem = (GameObject)Instantiate (Resources.Load ("UIPrefabs/EnemyHealthBar"), Vector3.zero, Quaternion.identity);
@@ -302,7 +302,7 @@ public class Charactor : Animal
             Invoke("DestroyHealthSystem", 0.05f);
         }
         PlaySound();
-        Start_Helath();
+        Start_Health();
         setHealth(getHealth() - damageAmount);
 
         if (levelManager) levelManager.IncreaseInXp(Random.Range(3, 7));
@@ -438,13 +438,13 @@ public class Charactor : Animal
         // zero health.
         if (getHealth() < Health)
         {
-            Update_IncreaseHelath();
+            Update_IncreaseHealth();
         }
     }
 
 	#region HealthIncreaser
     //Use of time to increase health of animal after it drops
-	public void Start_Helath(){
+	public void Start_Health(){
 		// The delay between regeneration steps is a tenth of Constants.IncreaseEnemyHealthBy; each
 		// call also restarts the timer so a hit postpones healing.
 		Healthdelay = Constants.IncreaseEnemyHealthBy / 10;
@@ -454,7 +454,7 @@ public class Charactor : Animal
     /// <summary>
     /// Increse animal health
     /// </summary>
-	public void Update_IncreaseHelath(){
+	public void Update_IncreaseHealth(){
 		HealthcurrentTime = Time.time - HealthStartTime;
 		IncreseInHealth (HealthTimeRecord ());
 	}

@@ -447,7 +447,7 @@ public class Controller : Animal {
         WalkSpeed = StoreWalkSpeed;
         widenView = false;
         
-        SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Sprint", "sprint-up");
+        SingletonForScripts<UIReferenceManager>.Instance.ChangeSpriteTo("Sprint", "sprint-up");
     }
 
     private void smoothTransition()
@@ -977,7 +977,7 @@ public class Controller : Animal {
 
             if (activeElectricAttack)
            {
-                SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("ElectricAttack","electric-attack-p");
+                SingletonForScripts<UIReferenceManager>.Instance.ChangeSpriteTo("ElectricAttack","electric-attack-p");
                  GameObject hud = GameObject.FindWithTag("InGameHud");
                  Collider[] col = Physics.OverlapSphere(this.transform.position, 100f);
 
@@ -1118,7 +1118,7 @@ public class Controller : Animal {
 
 				WalkSpeed = SprintSpeed;
 
-                SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Sprint", "sprint-p");
+                SingletonForScripts<UIReferenceManager>.Instance.ChangeSpriteTo("Sprint", "sprint-p");
 			} 
 			if (_collisionSystem.isSprint) {
 				staminaRecord = false;
@@ -1126,7 +1126,7 @@ public class Controller : Animal {
                 WalkSpeed = StoreWalkSpeed;
 
                 widenView = false;
-                SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Sprint", "sprint-up");
+                SingletonForScripts<UIReferenceManager>.Instance.ChangeSpriteTo("Sprint", "sprint-up");
 			}
 			_collisionSystem.isSprint = !_collisionSystem.isSprint;
 		}
@@ -1144,7 +1144,7 @@ public class Controller : Animal {
          }
 
 
-        SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("ElectricAttack", "electric-attack-up");
+        SingletonForScripts<UIReferenceManager>.Instance.ChangeSpriteTo("ElectricAttack", "electric-attack-up");
         activeElectricAttack = false;
     }
 

@@ -122,7 +122,7 @@ public class GameManager : SingletonForScripts<GameManager>
             {
                 Member.GetComponent<PlayerStatsSystem>().Start_Hunger();
                 Member.GetComponent<PlayerStatsSystem>().Start_Thirst();
-                Member.GetComponent<PlayerStatsSystem>().PlayerStatsHandler.Start_Helath();
+                Member.GetComponent<PlayerStatsSystem>().PlayerStatsHandler.Start_Health();
                 Member.delay = Constants.StaminaDescreaseLevel[UserPrefs.CurrentLevel];
             }
         }

@@ -100,9 +100,9 @@ public class PlayerCollisionSystem : MonoBehaviour
 				{
 					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance("Eat").transform.FindChild("Icon1").GetComponent<Image>().enabled = false;
 					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance("Eat").transform.FindChild("Icon2").GetComponent<Image>().enabled = true;
-					GameObject FRuitStore = (GameObject)Instantiate(Resources.Load("Collect/StoreFruit"));
-					FRuitStore.transform.parent = TargetEatObject.transform;
-					FRuitStore.GetComponent<RectTransform>().localPosition = new Vector3(0,1,0);
+					GameObject FruitStore = (GameObject)Instantiate(Resources.Load("Collect/StoreFruit"));
+					FruitStore.transform.parent = TargetEatObject.transform;
+					FruitStore.GetComponent<RectTransform>().localPosition = new Vector3(0,1,0);
 				}
 			}
 			else

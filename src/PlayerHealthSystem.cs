@@ -41,7 +41,7 @@ public class PlayerHealthSystem : MonoBehaviour
 		// Without pride, StatsOf must be assigned before Start. The label takes the object's name.
 		LionName.text = StatsOf.name;
 		SetSystem();
-		Start_Helath ();
+		Start_Health ();
 
 	}
 	void LateUpdate()
@@ -57,7 +57,7 @@ public class PlayerHealthSystem : MonoBehaviour
 			DeathTimerText.text = string.Empty;
 			// A member alive again starts its next countdown at 15.
 			deathTimerStarted = false;
-			Update_IncreaseHelath();
+			Update_IncreaseHealth();
 		}
 		SetSystem();
 	}
@@ -109,7 +109,7 @@ public class PlayerHealthSystem : MonoBehaviour
 	private float Healthdelay;
 	private float HealthcurrentTime;
 
-	public void Start_Helath()
+	public void Start_Health()
 	{
 		// The delay is the per-level constant divided by 70 seconds, and each expiry adds 0.01. A
 		// constant of 7 gives 0.1 s, which is 0.1 health per second.
@@ -117,7 +117,7 @@ public class PlayerHealthSystem : MonoBehaviour
 		HealthStartTime = Time.time;	
 	}
 	
-	public void Update_IncreaseHelath()
+	public void Update_IncreaseHealth()
 	{
 		HealthcurrentTime = Time.time - HealthStartTime;
 		IncreseInHealth(HealthTimeRecord());

@@ -47,7 +47,7 @@ public class TutorialManager : MonoBehaviour
 
     public void Tutorial_Start()
     {
-        SHowMenuTutorial();
+        ShowMenuTutorial();
         if (!UserPrefs.IsTutorialFinished)
         {
             Tutorial = TutorialState.WELCOME;
@@ -124,7 +124,7 @@ public class TutorialManager : MonoBehaviour
 
     #region Menu
 
-    public void SHowMenuTutorial()
+    public void ShowMenuTutorial()
     {
         if (!UserPrefs.isMenuTutorialFinished)
         {
@@ -140,7 +140,7 @@ public class TutorialManager : MonoBehaviour
     {
         UserPrefs.isMenuTutorialFinished = true;
         UserPrefs.Save();
-        SHowMenuTutorial();
+        ShowMenuTutorial();
     }
     #endregion
 

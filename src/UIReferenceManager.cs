@@ -148,7 +148,7 @@ public class UIReferenceManager : SingletonForScripts<UIReferenceManager> {
     /// Uses the first sprite whose name contains ChangeSpriteName; if none matches, no button
     /// changes.
     /// </summary>
-    public void ChnageSpriteTo(string ButtonSource, string ChangeSpriteName)
+    public void ChangeSpriteTo(string ButtonSource, string ChangeSpriteName)
     {
         foreach (var button in Buttons)
         {

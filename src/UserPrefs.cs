@@ -161,7 +161,7 @@ public class UserPrefs : MonoBehaviour{
 		// Records are parsed only after some Save has set the flag. The tables are not cleared, so
 		// existing entries stay.
 		if (FirstTimeGameRun) {
-			ConvertBackToHashTabel ();		
+			ConvertBackToHashTable ();		
 		}
 	}
 
@@ -183,7 +183,7 @@ public class UserPrefs : MonoBehaviour{
 		}
 	}
 
-	private static void ConvertBackToHashTabel ()
+	private static void ConvertBackToHashTable ()
 	{
 		// Values must contain neither '+' nor '_'. The trailing '_' leaves an empty last piece,
 		// which is skipped below. Keys and values come back as strings, whatever type they had
