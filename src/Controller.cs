@@ -303,20 +303,10 @@ public class Controller : Animal {
 			return;
         if (isElectricAttack && measureDistance)
         {
-            if (LockedObject.transform.parent != null)
-            {
-                
-               // A target with a parent is chased at its world position too, matching how
-               // StartDistance was measured in ElectricAttackOnSelectedTarget.
-               ElectricObjDistance = Vector3.Distance(this.transform.position, LockedObject.transform.position);
-               GetComponent<NavMeshAgent>().SetDestination(LockedObject.transform.position);
-               
-            }
-            else
-            {
-                ElectricObjDistance = Vector3.Distance(this.transform.position, (LockedObject.transform.position));
-                GetComponent<NavMeshAgent>().SetDestination(LockedObject.transform.position);
-            }
+            // The target is chased at its world position, with a parent or without, matching how
+            // StartDistance was measured in ElectricAttackOnSelectedTarget.
+            ElectricObjDistance = Vector3.Distance(this.transform.position, LockedObject.transform.position);
+            GetComponent<NavMeshAgent>().SetDestination(LockedObject.transform.position);
 
             // The trigger distance depends on how far away the target was when the attack began:
             // over 80 gives 25, 30 to 80 gives 18, and 30 or less gives 9.
@@ -1170,18 +1160,9 @@ public class Controller : Animal {
 
         LockedObject = target.gameObject;
 
-        Vector3 targetPosition;
-
         // The target point and StartDistance are fixed here. FixedUpdate chooses its trigger range
         // from StartDistance.
-        if(LockedObject.transform.parent != null )
-        {
-            targetPosition = target.position;
-
-        }else
-        {
-            targetPosition = target.position;
-        }
+        Vector3 targetPosition = target.position;
         
         StartDistance = Vector3.Distance(this.transform.position, targetPosition);
         // Time scale is reset in case an earlier slowed-time attack left it changed.

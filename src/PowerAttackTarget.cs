@@ -12,26 +12,18 @@ public class PowerAttackTarget : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		TargetMarkImage = GetComponent<Image>();
-		if (Target.transform.parent != null) {
-			// The child is looked up by the name in inSidePlacement; if no child has that name,
-			// FindChild returns null and this throws.
-			screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
-		} else {
-			screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
-		}
+		// The child is looked up by the name in inSidePlacement; if no child has that name,
+		// FindChild returns null and this throws.
+		screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 	}
 	
 	// Update is called once per frame
 	public void Update () {
 		//Position relative to canvas
 		if (Target) { // enemy die then the reference will be null
-			// With a parent too, the child's world position is projected, so the mark stays on it
-			// however the parent is moved, turned or scaled.
-			if (Target.transform.parent != null) {
-				screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild(inSidePlacement).transform.position);
-			} else {
-				screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
-			}
+			// The child's world position is projected, so the mark stays on it however a parent is
+			// moved, turned or scaled.
+			screenPosition = Camera.main.WorldToScreenPoint (Target.transform.FindChild (inSidePlacement).transform.position);
 			// Negative z means the point is behind the camera, so the mark is hidden.
 			if (screenPosition.z > 0) {
 				if(!TargetMarkImage.enabled) {
