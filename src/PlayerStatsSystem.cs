@@ -129,10 +129,13 @@ public class PlayerStatsSystem : MonoBehaviour
                 GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
                 gameObject.tag = "Untagged";
             }
-            // The revive popup appears only when the leader starves and no partner is left alive.
-            if (gameObject.tag == "Player" && GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
-            // A starved leader hands the lead to a partner, as one killed in a fight does (Controller.gethit).
-            if (gameObject.tag == "Player" && GameObject.FindWithTag("PlayerPartner")) { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
+            // A starved leader opens the revive popup when no partner is left alive, and otherwise
+            // hands the lead to a partner, as one killed in a fight does (Controller.gethit).
+            if (gameObject.tag == "Player")
+            {
+                if (GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1) Instantiate(Resources.Load("UI/Revive"));
+                else { gameObject.tag = "Untagged"; cont.setOtherLeader(); }
+            }
         }
     }
 
